@@ -1,0 +1,27 @@
+namespace solsarix.Phones.Properties {
+    
+    
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "15.9.0.0")]
+    internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase {
+        
+        private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+        
+        public static Settings Default {
+            get {
+                return defaultInstance;
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://ws.thinkingphones.com/tpn-portlet/services/SimpleCallOriginationService" +
+            "")]
+        public string solsarix_Phones_Providers_ThinkingPhones_ThinkingPhonesService_SimpleCallOriginationService {
+            get {
+                return ((string)(this["solsarix_Phones_Providers_ThinkingPhones_ThinkingPhonesService_SimpleCallOriginationService"]));
+            }
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using System;
+using System.Threading;
+using System.Windows.Threading;
+
+namespace solsarix.Addin.Common.Utils
+{
+    /// <summary>
+    /// Runs work on a new thread and reports the result to the dispatcher of the thread that
+    /// created this instance, so create it on the UI thread.
+    /// </summary>
+    public class DispatchedCaller
+    {
+        private readonly Dispatcher _dispatcher;
+
+        public DispatchedCaller()
+        {
+            _dispatcher = Dispatcher.CurrentDispatcher;
+        }
+
+        public void Execute(Action action, Action onComplete, Action<Exception> onException)
+        {
+            Execute(() =>
+            {
+                action();
+                return null as object;
+            }, _ =>
+            {
+                if (onComplete != null)
+                    onComplete();
+            }, onException);
+        }
+
+        public void Execute<T>(Func<T> action, Action<T> onComplete, Action<Exception> onException)
+        {
+            Thread thread = new Thread(() =>
+            {
+                try
+                {
+                    T retVal = action();
+                    // onComplete runs synchronously on the captured dispatcher. onException runs
+                    // on the worker thread, and with no handler the exception is dropped.
+                    if (onComplete != null)
+                        _dispatcher.Invoke(onComplete, retVal);
+                }
+                catch (Exception ex)
+                {
+                    if (onException != null)
+                        onException(ex);
+                }
+            });
+            // A background thread does not keep the process alive at exit.
+            thread.IsBackground = true;
+            thread.Start();
+        }
+    } 
+}
