@@ -152,7 +152,7 @@ namespace solsarix.Utils
 		public Described<T> AddAsInfo(Maybe.Error error)
 		{
 			if (error != null && error.Messages.Any()) 
-				return AddInfo(string.Join(" ", error.Messages));
+				return AddInfo("{0}", string.Join(" ", error.Messages));
 			return this;
 		}
 
@@ -187,7 +187,7 @@ namespace solsarix.Utils
 		public Described<T> AddAsWarning(Maybe.Error error)
 		{
 			if (error != null && error.Messages.Any()) 
-				return AddWarning(string.Join(" ", error.Messages));
+				return AddWarning("{0}", string.Join(" ", error.Messages));
 			return this;
 		}
 

@@ -83,7 +83,7 @@ namespace solsarix.Utils
                 query = Regex.Replace(
                     query,
                     @"\B" + parameter.ParameterName + @"\b",
-                    result
+                    result.Replace("$", "$$")
                 );
             }
 

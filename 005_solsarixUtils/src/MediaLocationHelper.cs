@@ -116,7 +116,7 @@ namespace solsarix.Utils
             return Regex.Replace(filePath,
                 Regex.Escape(MediaDirectoryPath),
                 MediaVirtualLocation.Replace("$", "$$"),
-                RegexOptions.IgnoreCase);
+                RegexOptions.IgnoreCase).Replace("\\", "/");
         }
 
         private static string GetSubDirectory(MediaType type)

@@ -81,7 +81,7 @@ namespace solsarix.Utils
                 throw new FormatException("Provided argument is not a valid hexadecimal string.");
             }
 
-            var prefix = hexString.StartsWith("0x") ? 2 : 0;
+            var prefix = hexString.StartsWith("0x", StringComparison.OrdinalIgnoreCase) ? 2 : 0;
 
             var numBytes = (hexString.Length - prefix) >> 1;
             var bytes = new byte[numBytes];

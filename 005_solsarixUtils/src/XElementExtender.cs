@@ -30,15 +30,15 @@ namespace solsarix.Utils
             try
             {
                 // if type is nullable
-                if (typeof (T).IsGenericType)
+                if (typeof (T).IsGenericType && !typeof (T).GetGenericArguments().First().IsEnum)
                     return
                         (T) Convert.ChangeType(
                             attributeValue.Value, typeof (T).GetGenericArguments().First());
 
                 // if type is enum
-                if (typeof(T).IsEnum)
+                if ((Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T)).IsEnum)
                     return
-                        (T)Enum.Parse(typeof(T), attributeValue.Value, true);
+                        (T)Enum.Parse(Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T), attributeValue.Value, true);
 
                 // for all other types
                 return
