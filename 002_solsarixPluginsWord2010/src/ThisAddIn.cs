@@ -8,7 +8,7 @@ namespace solsarix.Plugins.Word2010
 	using System.Collections.Generic;
 	using System.IO;
 	using Microsoft.Win32;
-	using solsarix.Plugins.Word2010.AddinService;
+	using solsarix.Local.AddinService;
 	using solsarix.Addin.Common.DataModels;
 	using System.ServiceModel;
 	using log4net;

@@ -5,7 +5,7 @@ namespace solsarix.Addin.Outlook2013
     /// <summary>
     /// The extensions.
     /// </summary>
-    public static class Extensions
+    public static partial class Extensions
     {
         /// <summary>
         /// The has multiple selected.

@@ -6,7 +6,7 @@ namespace solsarix.Addin.Outlook2013
     using System.Reflection;
     using System.Runtime.InteropServices;
     using Common.Utils;
-    using Forms.Options;
+    using static Forms.Options;
     using Microsoft.Office.Core;
     using Microsoft.Office.Tools.Ribbon;
     using Microsoft.Office.Interop.Outlook;

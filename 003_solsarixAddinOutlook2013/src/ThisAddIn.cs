@@ -18,7 +18,7 @@ namespace solsarix.Addin.Outlook2013
     using solsarix.Addin.Common.DataModels;
     using solsarix.Addin.Common.Enums;
     using solsarix.Addin.Common.Utils;
-    using solsarix.Addin.Outlook2013.AddinService;
+    using solsarix.Local.AddinService;
     using solsarix.Addin.Outlook2013.Forms;
     using solsarix.Addin.Outlook2013.Wrappers;
 
@@ -912,8 +912,7 @@ namespace solsarix.Addin.Outlook2013
                 },
                 (noteActions) =>
                 {
-                    // accounts is passed as the same list, so removals made in the dialog change
-                    // it directly.
+                    // The dialog offers Outlook's accounts as the inbox to use.
                     using (Options optionsDialog = new Options(accounts, CachedExchangeMode, noteActions, SupportsQuickNote))
                     {
                         optionsDialog.ShowDialog();
@@ -1535,7 +1534,7 @@ namespace solsarix.Addin.Outlook2013
                 // The ribbon is updated only when the changed item is the one currently selected.
                 if (IsMailItemCurrentlySelected(mailItem))
                 {
-                    IsMailItemLinked = true;
+                    IsMailItemLinked = aboutItem != null;
                     Ribbon.Invalidate();
                 }
             }

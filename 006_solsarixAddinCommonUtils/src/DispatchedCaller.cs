@@ -1,20 +1,20 @@
 using System;
 using System.Threading;
-using System.Windows.Threading;
+using System.Windows.Forms;
 
 namespace solsarix.Addin.Common.Utils
 {
     /// <summary>
-    /// Runs work on a new thread and reports the result to the dispatcher of the thread that
+    /// Runs work on a new thread and reports the result to the message loop of the thread that
     /// created this instance, so create it on the UI thread.
     /// </summary>
     public class DispatchedCaller
     {
-        private readonly Dispatcher _dispatcher;
+        private readonly SynchronizationContext _context;
 
         public DispatchedCaller()
         {
-            _dispatcher = Dispatcher.CurrentDispatcher;
+            _context = SynchronizationContext.Current ?? new WindowsFormsSynchronizationContext();
         }
 
         public void Execute(Action action, Action onComplete, Action<Exception> onException)
@@ -37,10 +37,10 @@ namespace solsarix.Addin.Common.Utils
                 try
                 {
                     T retVal = action();
-                    // onComplete runs synchronously on the captured dispatcher. onException runs
+                    // onComplete runs synchronously on the captured context. onException runs
                     // on the worker thread, and with no handler the exception is dropped.
                     if (onComplete != null)
-                        _dispatcher.Invoke(onComplete, retVal);
+                        _context.Send(_ => onComplete(retVal), null);
                 }
                 catch (Exception ex)
                 {

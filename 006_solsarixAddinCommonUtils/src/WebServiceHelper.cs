@@ -173,6 +173,14 @@ namespace solsarix.Addin.Common.Utils
         }
 
         /// <summary>
+        /// The shorter forms: a GET with no query string, form or URL variables unless given.
+        /// </summary>
+        public static XElement CallService(LoginCredentials creds, string methodurl, HttpMethod verb = HttpMethod.GET, HttpQueryString qs = null, HttpUrlEncodedForm form = null)
+        {
+            return CallService(creds, methodurl, verb, qs, form, null);
+        }
+
+        /// <summary>
         /// This method will call our web service at a specific URL, using a given HTTP verb, applying any
         /// querystring and/or form posted parameters, along with a filename to try (if not null) and 
         /// any variable replacements to do against route parameters (i.e., /[EntityID]/[Email] can

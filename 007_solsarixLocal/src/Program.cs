@@ -210,6 +210,8 @@ namespace solsarix.Local
 										string phoneNumber = query.Get("pn");
 										if (!string.IsNullOrEmpty(phoneNumber))
 										{
+											using (var client = new AddinService.AddinServiceClient(new NetTcpBinding("nettcp"), new EndpointAddress(string.Format("net.tcp://localhost:{0}/AddinService", port))))
+												client.InitiatePhoneCall(phoneNumber);
 										}
 										break;
 								}
@@ -260,7 +262,7 @@ namespace solsarix.Local
 				{
 					try
 					{
-						ServiceHost AddinServiceHost = new ServiceHost(typeof(AddinService), new Uri[] { new Uri(string.Format("net.tcp://localhost:{0}/AddinService", baseLocalServicesPort)) });
+						ServiceHost AddinServiceHost = new ServiceHost(typeof(Services.AddinService), new Uri[] { new Uri(string.Format("net.tcp://localhost:{0}/AddinService", baseLocalServicesPort)) });
 						// The binding settings come from the configuration entry named "nettcp".
 						AddinServiceHost.AddServiceEndpoint(typeof(IAddinService), new NetTcpBinding("nettcp"), string.Format("net.tcp://localhost:{0}/AddinService", baseLocalServicesPort));
 						AddinServiceHost.Open();

@@ -88,7 +88,7 @@ namespace solsarix.Plugins.Word2010.Ribbons
                 if (!string.IsNullOrEmpty(Globals.ThisAddIn.CurrentLoginInfo?.UserName))
                 {
                     //If we have enough permissions, we'll try to load snippets.
-                    Snippets = Globals.ThisAddIn.ExecPluginHandleMethod((c) => c.GetSnippets());
+                    Snippets = Globals.ThisAddIn.ExecPluginHandleMethod((c) => c.GetSnippets(null, null));
                     AreSnippetsLoaded = true;
                 }
             }
@@ -194,7 +194,7 @@ namespace solsarix.Plugins.Word2010.Ribbons
                     galSnippets.Items.Add(item);
 
                     //If we haven't loaded snippets, we must load them.
-                    Globals.ThisAddIn._dispatcher.Execute(BeginLoadSnippets, EndLoadSnippets);
+                    Globals.ThisAddIn._dispatcher.Execute(BeginLoadSnippets, EndLoadSnippets, null);
                 }
             }
             catch (Exception ex)

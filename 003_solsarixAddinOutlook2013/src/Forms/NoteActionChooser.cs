@@ -38,10 +38,10 @@ namespace solsarix.Addin.Outlook2013.Forms
             foreach (KeyValuePair<string, string> noteAction in noteActions)
             {
                 ListViewItem listItem = new ListViewItem();
-                listItem.Text = noteAction.Value;
-                // Tag holds the action key, which is returned as SelectedNoteAction. Text shows
-                // the action's display value.
-                listItem.Tag = noteAction.Key;
+                listItem.Text = noteAction.Key;
+                // Tag holds the action ID (the pair's Value), which is returned as
+                // SelectedNoteAction. Text shows the action's name (the pair's Key).
+                listItem.Tag = noteAction.Value;
                 noteActionsListView.Items.Add(listItem);
             }
 

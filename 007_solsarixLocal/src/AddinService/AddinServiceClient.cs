@@ -142,14 +142,14 @@ namespace solsarix.Local.AddinService
             return base.Channel.GetCurrentLoginInfoAsync();
         }
 
-        public SimpleEditorSnippet[] GetSnippets(SimpleAboutItem[] aboutitems, string[] variables)
+        public SimpleEditorSnippet[] GetSnippets()
         {
-            return base.Channel.GetSnippets(aboutitems, variables);
+            return base.Channel.GetSnippets();
         }
 
-        public Task<SimpleEditorSnippet[]> GetSnippetsAsync(SimpleAboutItem[] aboutitems, string[] variables)
+        public Task<SimpleEditorSnippet[]> GetSnippetsAsync()
         {
-            return base.Channel.GetSnippetsAsync(aboutitems, variables);
+            return base.Channel.GetSnippetsAsync();
         }
 
         public SimpleAboutItem CheckEmail(string emailaddress)

@@ -91,10 +91,10 @@ namespace solsarix.Local.AddinService
         Task<LoginCredentials> GetCurrentLoginInfoAsync();
 
         [OperationContract(Action = "http://tempuri.org/IAddinService/GetSnippets", ReplyAction = "http://tempuri.org/IAddinService/GetSnippetsResponse")]
-        SimpleEditorSnippet[] GetSnippets(SimpleAboutItem[] aboutitems, string[] variables);
+        SimpleEditorSnippet[] GetSnippets();
 
         [OperationContract(Action = "http://tempuri.org/IAddinService/GetSnippets", ReplyAction = "http://tempuri.org/IAddinService/GetSnippetsResponse")]
-        Task<SimpleEditorSnippet[]> GetSnippetsAsync(SimpleAboutItem[] aboutitems, string[] variables);
+        Task<SimpleEditorSnippet[]> GetSnippetsAsync();
 
         [OperationContract(Action = "http://tempuri.org/IAddinService/CheckEmail", ReplyAction = "http://tempuri.org/IAddinService/CheckEmailResponse")]
         SimpleAboutItem CheckEmail(string emailaddress);

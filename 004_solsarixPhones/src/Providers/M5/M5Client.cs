@@ -22,4 +22,12 @@ namespace solsarix.Phones.Providers.M5
 	}
 
 	internal delegate void CallStatusUpdateHandler(M5Client client, M5StatusResponse statusResponse);
+
+	internal class M5Client
+	{
+	}
+
+	internal class M5StatusResponse
+	{
+	}
 }

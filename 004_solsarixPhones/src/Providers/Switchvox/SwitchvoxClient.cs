@@ -208,6 +208,18 @@ namespace solsarix.Phones.Providers.Switchvox
 		}
 	}
 
+	internal class SwitchvoxGetInfoResponse
+	{
+		[JsonProperty("extension")]
+		public SwitchvoxExtension Extension { get; set; }
+
+		public class SwitchvoxExtension
+		{
+			[JsonProperty("account_id")]
+			public string AccountID { get; set; }
+		}
+	}
+
 	class EmptyRequestParameters {
 	}
 	class SwitchvoxGetInfoRequest : SwitchvoxRequest<EmptyRequestParameters>

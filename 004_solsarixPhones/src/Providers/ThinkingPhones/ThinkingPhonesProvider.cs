@@ -22,7 +22,6 @@ namespace solsarix.Phones.Providers.ThinkingPhones
 		public void Initialize(Dictionary<string, string> properties)
 		{
 			thinkingPhonesService = new SimpleCallOriginationService();
-			thinkingPhonesService.Url = "https://ws.thinkingphones.com:443/tpn-portlet/services/SimpleCallOriginationService";
 			
 			if (!properties.ContainsKey("ServiceUsername") || string.IsNullOrEmpty(properties["ServiceUsername"]))
 				throw new ArgumentException("ServiceUsername is required");
