@@ -6,7 +6,7 @@ namespace solsarix.Plugins.Word2010
 	using System.Drawing;
 	using System.Windows.Forms;
 
-	public partial class frmSettings : Form
+	public class frmSettings : Form
 	{
 		private readonly Label lblInfo;
 

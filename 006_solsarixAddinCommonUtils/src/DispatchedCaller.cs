@@ -10,11 +10,14 @@ namespace solsarix.Addin.Common.Utils
     /// </summary>
     public class DispatchedCaller
     {
-        private readonly SynchronizationContext _context;
+        private readonly Control _control;
 
         public DispatchedCaller()
         {
-            _context = SynchronizationContext.Current ?? new WindowsFormsSynchronizationContext();
+            // A hidden control whose handle is made on this thread: Invoke on it runs on this
+            // thread's message loop.
+            _control = new Control();
+            IntPtr handle = _control.Handle;
         }
 
         public void Execute(Action action, Action onComplete, Action<Exception> onException)
@@ -37,10 +40,10 @@ namespace solsarix.Addin.Common.Utils
                 try
                 {
                     T retVal = action();
-                    // onComplete runs synchronously on the captured context. onException runs
+                    // onComplete runs synchronously on the creating thread. onException runs
                     // on the worker thread, and with no handler the exception is dropped.
                     if (onComplete != null)
-                        _context.Send(_ => onComplete(retVal), null);
+                        _control.Invoke(onComplete, retVal);
                 }
                 catch (Exception ex)
                 {

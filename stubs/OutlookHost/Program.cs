@@ -112,6 +112,7 @@ namespace OutlookHost
 		private Assembly addinAssembly;
 		private int settle = 400;
 		private int idle;
+		private int threads;
 
 		public object GetService(Type serviceType)
 		{
@@ -130,17 +131,18 @@ namespace OutlookHost
 			dialogTimer.Tick += (s, e) => AnswerDialog();
 			dialogTimer.Start();
 
-			BuildSession(mailsFile);log4net.Config.BasicConfigurator.Configure();
+			BuildSession(mailsFile);
 			addinAssembly = Assembly.LoadFrom(addin);
 			// Options saved before Outlook starts (leading "set" commands) are in place when the add-in loads.
 			var saved = args.TakeWhile(c => c.StartsWith("set ")).ToList();
 			saved.ForEach(Execute);
 			LoadAddin();
-			foreach (string command in args.Length > 0 ? args.Skip(saved.Count) : ReadLines())
+			foreach (string command in args.Length > saved.Count ? args.Skip(saved.Count) : ReadLines())
 			{
 				Print("> " + command);
 				var before = mails.Select(Describe).ToList();
 				idle = HostContext.Busy();
+				threads = Threads();
 				try
 				{
 					Execute(command);
@@ -212,6 +214,8 @@ namespace OutlookHost
 		{
 			Type type = addinAssembly.GetTypes().First(t => t.GetCustomAttributes(typeof(StartupObjectAttribute), false).Any());
 			var entry = (IEntryPoint)Activator.CreateInstance(type, new Microsoft.Office.Tools.Outlook.Factory(), (IServiceProvider)this);
+			idle = HostContext.Busy();
+			threads = Threads();
 			entry.Initialize(this);
 			entry.InitializeDataBindings();
 			extensibility = (IRibbonExtensibility)entry.RequestService(typeof(IRibbonExtensibility).GUID);
@@ -399,28 +403,39 @@ namespace OutlookHost
 		private void SetSetting(string assignment)
 		{
 			var settings = (System.Configuration.ApplicationSettingsBase)addinAssembly.GetType("solsarix.Addin.Outlook2013.Properties.Settings").GetProperty("Default").GetValue(null);
-			if (assignment == "defaults")
+			foreach (System.Configuration.SettingsProperty property in settings.Properties)
 			{
-				settings.Reset();
-				return;
+				// Every value is set: Mono's Save writes the ones never read as empty.
+				string[] pair = assignment.Split(new[] { '=' }, 2);
+				if (assignment == "defaults" || pair[0] == property.Name)
+					settings[property.Name] = Convert.ChangeType(pair.Length > 1 ? pair[1] : property.DefaultValue, property.PropertyType);
+				else
+					settings[property.Name] = settings[property.Name];
 			}
-			string[] pair = assignment.Split(new[] { '=' }, 2);
-			settings[pair[0]] = Convert.ChangeType(pair[1], settings.Properties[pair[0]].PropertyType);
 			settings.Save();
 		}
 
-		/// <summary>Lets the add-in's work finish: pumps messages until no pool thread works and nothing was posted for a while.</summary>
+		/// <summary>
+		/// Lets the add-in's work finish: pumps messages until no thread started by the command still runs and nothing
+		/// was posted for a while (at most 3 s of silence, as threads the command started may stay for good).
+		/// </summary>
 		private void Settle(int quietMs)
 		{
 			DateTime start = DateTime.Now;
 			HostContext.Last = DateTime.Now;
-			while ((HostContext.Busy() > idle || (DateTime.Now - HostContext.Last).TotalMilliseconds < quietMs) && (DateTime.Now - start).TotalSeconds < 30)
+			while ((DateTime.Now - start).TotalSeconds < 30)
 			{
-				if (HostContext.Busy() > idle)
-					HostContext.Last = DateTime.Now;
 				System.Windows.Forms.Application.DoEvents();
 				Thread.Sleep(10);
+				double silence = (DateTime.Now - HostContext.Last).TotalMilliseconds;
+				if ((silence >= quietMs && HostContext.Busy() <= idle && Threads() <= threads) || silence >= 3000)
+					break;
 			}
+		}
+
+		private static int Threads()
+		{
+			return Directory.Exists("/proc/self/task") ? Directory.GetDirectories("/proc/self/task").Length : System.Diagnostics.Process.GetCurrentProcess().Threads.Count;
 		}
 
 		/// <summary>Prints the ribbons the add-in invalidated and what changed on the mails.</summary>
@@ -460,6 +475,8 @@ namespace OutlookHost
 				DialogResult result;
 				if (pair[0] == "shot")
 				{
+					for (int i = 0; i < 10; i++, Thread.Sleep(50))
+						System.Windows.Forms.Application.DoEvents();
 					using (var bitmap = new Bitmap(form.Width, form.Height))
 					{
 						using (var graphics = Graphics.FromImage(bitmap))

@@ -231,6 +231,8 @@ namespace solsarix.Stubs
 			string digits = Digits(exp.Groups[1].Value);
 			var found = Records.Where(r => types.Contains(r.Name.LocalName, StringComparer.OrdinalIgnoreCase) && Same((string)r.Attribute("Entity"), entity)
 				&& digits.Length > 0 && ((string)r.Attribute("Phones") ?? "").Split(',').Select(Digits).Any(p => p.Length > 0 && (p.EndsWith(digits) || digits.EndsWith(p)) && Math.Min(p.Length, digits.Length) >= 7));
+			// Nothing found is an error answer: the screen pop then shows its warning instead of an empty pop-up.
+			if (!found.Any()) return Error("No candidates or contacts found for " + exp.Groups[1].Value.Trim() + ".");
 			return List(found.Select(r => new XElement("QuickSearchResult", new XElement("AboutTypeName", r.Name.LocalName), new XElement("FullName", (string)r.Attribute("FullName")),
 				new XElement("ReferenceID", (string)r.Attribute("ID")), new XElement("LastNoteDate", LastNoteDate(r)))));
 		}

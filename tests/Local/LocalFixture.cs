@@ -20,7 +20,7 @@ namespace solsarix.Tests.Local
     /// <summary>
     /// The server stand-in (in-process, free port) and a real solsarix Local (bin/solsarix.Local.exe under mono, on this
     /// DISPLAY) logged in against it, with the browser and help viewer stand-ins in place. Local runs from a folder of
-    /// links to bin/ (DataHome/bin) whose exe config points the ThinkingPhones URL at the server; its
+    /// links to bin/ (DataHome/bin, the exe copied) whose exe config points the ThinkingPhones URL at the server; its
     /// LocalApplicationData (XDG_DATA_HOME: user.config, Log.txt) is DataHome.
     /// </summary>
     public sealed class LocalFixture : IDisposable
@@ -44,14 +44,23 @@ namespace solsarix.Tests.Local
         /// <summary>Starts the server and Local logged in as alice@solsarix.example in entity E1.</summary>
         public LocalFixture() : this(Alice, AlicePassword, E1) { }
 
-        public LocalFixture(string user, string password, string entityId)
+        /// <summary>Starts the server and Local with another login; user null = no login saved.</summary>
+        public static LocalFixture Create(string user, string password, string entityId)
+        {
+            return new LocalFixture(user, password, entityId);
+        }
+
+        private LocalFixture(string user, string password, string entityId)
         {
             Server = new SolsarixServer("http://localhost:" + SolsarixServer.FreePort() + "/");
             Server.Start();
             DataHome = Path.Combine(Path.GetTempPath(), "solsarix-local-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(DataHome, "bin"));
+            // Mono follows links to an exe (its config and settings would be bin/'s): the exe is copied, the rest linked.
             foreach (var file in Directory.GetFiles(Path.Combine(Root, "bin")))
-                if (!file.EndsWith("solsarix.Local.exe.config"))
+                if (file.EndsWith("solsarix.Local.exe"))
+                    File.Copy(file, Exe);
+                else if (!file.EndsWith("solsarix.Local.exe.config"))
                     Run("ln", "-s", file, Path.Combine(DataHome, "bin", Path.GetFileName(file)));
             File.WriteAllText(Exe + ".config", File.ReadAllText(Path.Combine(Root, "bin", "solsarix.Local.exe.config")).Replace("http://localhost/", Server.BaseUrl));
             Start(user, password, entityId);
@@ -234,11 +243,10 @@ namespace solsarix.Tests.Local
                 return BitConverter.ToString(sha.ComputeHash(Encoding.UTF8.GetBytes(text))).Replace("-", "").ToLowerInvariant();
         }
 
-        private static string FindRoot()
+        private static string FindRoot([System.Runtime.CompilerServices.CallerFilePath] string source = "")
         {
-            var dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "solsarix.slnx"))) dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-            return dir;
+            // This file is tests/Local/LocalFixture.cs of the checkout.
+            return Path.GetDirectoryName(Path.GetDirectoryName(Path.GetDirectoryName(source)));
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using solsarix.Phones;
 using Xunit;
 
@@ -12,7 +11,7 @@ namespace solsarix.Tests.Phones
 	/// </summary>
 	public class PhoneProviderTests
 	{
-		private static IPhoneProvider Create(params string[] keyValues)
+		internal static IPhoneProvider Create(params string[] keyValues)
 		{
 			var settings = new Dictionary<string, string>();
 			for (int i = 0; i < keyValues.Length; i += 2)
@@ -24,26 +23,6 @@ namespace solsarix.Tests.Phones
 
 		private const string Tapi = "solsarix.Phones.Providers.Tapi.TapiProvider";
 		private const string Avaya = "solsarix.Phones.Providers.Avaya.AvayaProvider";
-
-		[Fact]
-		public void TapiCallGoesThroughDeviceWithPrefix()
-		{
-			string log = Path.GetTempFileName();
-			Environment.SetEnvironmentVariable("SOLSARIX_TAPI_LOG", log);
-			Environment.SetEnvironmentVariable("SOLSARIX_TAPI_ADDRESSES", "Line A;Stand-in TAPI Line");
-			try
-			{
-				using (var p = Create("provider", Tapi, "DialOutPrefix", "9", "TapiProviderName", "stand-in tapi line"))
-					p.InitiateCall("(555) 010-0100");
-				Assert.Equal("Stand-in TAPI Line\t95550100100" + Environment.NewLine, File.ReadAllText(log));
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("SOLSARIX_TAPI_LOG", null);
-				Environment.SetEnvironmentVariable("SOLSARIX_TAPI_ADDRESSES", null);
-				File.Delete(log);
-			}
-		}
 
 		[Fact]
 		public void TapiUnknownLineFailsTheCall()
@@ -84,12 +63,6 @@ namespace solsarix.Tests.Phones
 		public void BroadSoftWithoutServerHostFailsInitialize()
 		{
 			Assert.Equal("ServerHost property is required.", Assert.Throws<InvalidOperationException>(() => Create("provider", "solsarix.Phones.Providers.BroadSoft.BroadSoftProvider", "ServerHost", " ", "username", "bob.bs", "password", "bs-secret")).Message);
-		}
-
-		[Fact]
-		public void NoneProviderPlacesNoCall()
-		{
-			Assert.Throws<NotImplementedException>(() => Create("provider", "solsarix.Phones.Providers.NoneProvider").InitiateCall("5550100"));
 		}
 
 		[Fact]

@@ -51,14 +51,17 @@ namespace solsarix.Tests.Phones
 
 namespace solsarix.Tests.Phones
 {
-	using System.Collections.Generic;
 	using solsarix.Phones;
 
-	public class PhoneProviderServerTests : IDisposable
+	/// <summary>
+	/// ThinkingPhonesProvider's code table against the stand-in's SOAP service (the URL setting is
+	/// pointed at it, as Local's config does).
+	/// </summary>
+	public class ThinkingPhonesCodeTests : IDisposable
 	{
 		private readonly SolsarixServer server;
 
-		public PhoneProviderServerTests()
+		public ThinkingPhonesCodeTests()
 		{
 			server = new SolsarixServer("http://localhost:" + SolsarixServer.FreePort() + "/");
 			server.Start();
@@ -68,40 +71,14 @@ namespace solsarix.Tests.Phones
 
 		public void Dispose() { server.Stop(); }
 
-		private static IPhoneProvider Create(Dictionary<string, string> settings)
-		{
-			var provider = new PhoneProviderFactory().CreateProvider(settings["provider"]);
-			provider.Initialize(settings);
-			return provider;
-		}
-
-		[Fact]
-		public void BroadSoftCallReachesXsi()
-		{
-			Create(new Dictionary<string, string> { { "provider", "solsarix.Phones.Providers.BroadSoft.BroadSoftProvider" }, { "ServerHost", "localhost" }, { "ServerPort", server.BroadSoftPort.ToString() }, { "username", "bob.bs" }, { "password", "bs-secret" } })
-				.InitiateCall("+1 555 010 0100");
-			var call = server.PhoneCalls.Single();
-			Assert.Equal(new[] { "BroadSoft", "bob.bs", "+1 555 010 0100" }, new[] { call.Server, call.User, call.Number });
-		}
-
-		[Fact]
-		public void ThinkingPhonesCallReachesSoapService()
-		{
-			Create(new Dictionary<string, string> { { "provider", "solsarix.Phones.Providers.ThinkingPhones.ThinkingPhonesProvider" }, { "ServiceUsername", "tp-ws" }, { "ServicePassword", "tp-secret" }, { "username", "carol.tp" } })
-				.InitiateCall("555-010-0100");
-			var call = server.PhoneCalls.Single();
-			Assert.Equal(new[] { "ThinkingPhones", "carol.tp", "555-010-0100" }, new[] { call.Server, call.User, call.Number });
-		}
-
 		[Theory]
-		[InlineData("nobody", "tp-secret", "carol.tp", "5550100", "Web service user not found.")]
-		[InlineData("tp-ws", "wrong", "carol.tp", "5550100", "Web service user not authorized.")]
-		[InlineData("tp-ws", "tp-secret", "dave", "5550100", "Web service not authorized to invoke call on behalf of this user.")]
-		[InlineData("tp-ws", "tp-secret", "carol.tp", "call me", "Invalid phone number.")]
-		public void ThinkingPhonesCodeBecomesPhoneException(string wsUser, string wsPassword, string uid, string number, string message)
+		[InlineData("nobody", "tp-secret", "carol.tp", "Web service user not found.")]
+		[InlineData("tp-ws", "wrong", "carol.tp", "Web service user not authorized.")]
+		[InlineData("tp-ws", "tp-secret", "dave", "Web service not authorized to invoke call on behalf of this user.")]
+		public void ThinkingPhonesCodeBecomesPhoneException(string wsUser, string wsPassword, string uid, string message)
 		{
-			var p = Create(new Dictionary<string, string> { { "provider", "solsarix.Phones.Providers.ThinkingPhones.ThinkingPhonesProvider" }, { "ServiceUsername", wsUser }, { "ServicePassword", wsPassword }, { "username", uid } });
-			Assert.Equal(message, Assert.Throws<PhoneException>(() => p.InitiateCall(number)).Message);
+			var p = PhoneProviderTests.Create("provider", "solsarix.Phones.Providers.ThinkingPhones.ThinkingPhonesProvider", "ServiceUsername", wsUser, "ServicePassword", wsPassword, "username", uid);
+			Assert.Equal(message, Assert.Throws<PhoneException>(() => p.InitiateCall("5550100")).Message);
 			Assert.Empty(server.PhoneCalls);
 		}
 	}

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using solsarix.Tests.Local;
 
 namespace solsarix.Tests.Word
 {
@@ -13,31 +14,36 @@ namespace solsarix.Tests.Word
         private readonly StringBuilder output = new StringBuilder();
 
         /// <summary>Opens the files in the stand-in Word; commands follow on standard input (Send).</summary>
-        public WordHostProcess(string workDir, params string[] files)
+        public WordHostProcess(LocalFixture local, string workDir, params string[] files)
         {
             var info = new ProcessStartInfo("mono", Quote(Path.Combine(Bin, "WordHost.exe"), Path.Combine(Bin, "solsarix.Plugins.Word2010.dll")) + " " + Quote(files))
             {
                 UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
                 WorkingDirectory = workDir
             };
+            // Word runs as the same user as Local: its LocalApplicationData (temporary folder, Log.txt) is Local's.
+            info.EnvironmentVariables["XDG_DATA_HOME"] = local.DataHome;
             process = Process.Start(info);
             process.OutputDataReceived += (s, e) => { lock (output) if (e.Data != null) output.AppendLine(e.Data); };
-            process.ErrorDataReceived += (s, e) => { };
+            process.ErrorDataReceived += (s, e) => { lock (output) if (e.Data != null) output.AppendLine("stderr: " + e.Data); };
             process.BeginOutputReadLine();
             process.BeginErrorReadLine();
         }
 
         public string Output { get { lock (output) return output.ToString(); } }
 
-        /// <summary>Sends commands and waits until the host has taken the last one (it echoes "> command").</summary>
+        /// <summary>Sends commands and waits until the host has done them (it echoes each "> command" as it takes it).</summary>
         public string Send(params string[] commands)
         {
+            int from = Output.Length;
             foreach (var command in commands)
                 process.StandardInput.WriteLine(command);
+            // The host takes a command when the one before is done (or has opened a dialog).
+            process.StandardInput.WriteLine("wait 1");
             process.StandardInput.Flush();
-            var last = "> " + commands[commands.Length - 1];
+            var last = "> wait 1";
             var until = DateTime.Now.AddSeconds(60);
-            while (!Output.Contains(last) && DateTime.Now < until && !process.HasExited)
+            while (Output.IndexOf(last, from, StringComparison.Ordinal) < 0 && DateTime.Now < until && !process.HasExited)
                 System.Threading.Thread.Sleep(50);
             return Output;
         }
@@ -53,9 +59,9 @@ namespace solsarix.Tests.Word
         }
 
         /// <summary>Runs the host over the files with the commands, to the end.</summary>
-        public static string Run(string workDir, string[] files, params string[] commands)
+        public static string Run(LocalFixture local, string workDir, string[] files, params string[] commands)
         {
-            using (var host = new WordHostProcess(workDir, files))
+            using (var host = new WordHostProcess(local, workDir, files))
             {
                 host.Send(commands);
                 return host.Finish();

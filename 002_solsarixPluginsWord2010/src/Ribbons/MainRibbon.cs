@@ -88,7 +88,7 @@ namespace solsarix.Plugins.Word2010.Ribbons
                 if (!string.IsNullOrEmpty(Globals.ThisAddIn.CurrentLoginInfo?.UserName))
                 {
                     //If we have enough permissions, we'll try to load snippets.
-                    Snippets = Globals.ThisAddIn.ExecPluginHandleMethod((c) => c.GetSnippets(null, null));
+                    Snippets = Globals.ThisAddIn.ExecPluginHandleMethod((c) => c.GetSnippets());
                     AreSnippetsLoaded = true;
                 }
             }

@@ -19,7 +19,7 @@ namespace solsarix.Local.Forms
         protected override void SetVisibleCore(bool value)
         {
             // Application.Run asks to show it: create the window but keep it hidden.
-            if (!IsHandleCreated) CreateHandle();
+            if (value && !IsHandleCreated) CreateHandle();
             base.SetVisibleCore(false);
         }
     }

@@ -1,0 +1,233 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using solsarix.Tests.Local;
+using Xunit;
+
+namespace solsarix.Tests.Outlook
+{
+    /// <summary>
+    /// The Outlook add-in's jobs, run in the stand-in Outlook (stubs/OutlookHost) against solsarix Local and the server
+    /// stand-in. Inbox (stubs/OutlookHost/mails.xml): 1 Carl Client (contact 2001, resume.txt), 2 "Smith, Anna" (unknown,
+    /// cv.txt), 3 "Roe, John" (candidate 1002), 4 Paul Plain (unknown), 5 Jane Doe (candidate 1001, resume.txt + photo.png);
+    /// 6 Mary Major (candidate 1003) arrives on "receive".
+    /// </summary>
+    public class OutlookTests : IClassFixture<LocalFixture>
+    {
+        private readonly LocalFixture local;
+
+        public OutlookTests(LocalFixture local)
+        {
+            this.local = local;
+        }
+
+        private static string Upload(LocalFixture local)
+        {
+            return Encoding.UTF8.GetString(local.Server.Uploads.Last().Content);
+        }
+
+        [Fact]
+        public void StartUpCreatesTheCategoriesConnectsAndConnectDisconnectChangeTheRibbon()
+        {
+            using (var outlook = new OutlookHostProcess(local))
+            {
+                Assert.Contains("categories: Candidate (olCategoryColorDarkBlue), Contact (olCategoryColorDarkRed)", outlook.Output);
+                Assert.Contains("btnConnect hidden, btnDisconnect on", outlook.Output);
+
+                var output = outlook.Send("click btnDisconnect");
+                Assert.Contains("btnOpenSolsarix off, btnConnect on, btnDisconnect hidden", output);
+
+                output = outlook.Send("click btnConnect", "compose carl@client.example Hi");
+                Assert.Contains("btnOpenSolsarix on, btnConnect hidden, btnDisconnect on", output);
+                // The service supports AddNote, so compose windows get their ribbon.
+                Assert.Contains("ribbon Microsoft.Outlook.Mail.Compose (solsarix): btnSendCreateNote on", output);
+
+                // A lost Local: the next call finds no service, disconnects and says so.
+                local.Stop();
+                try
+                {
+                    output = outlook.Send("close", "dialog ok", "click btnOpenSolsarix");
+                    Assert.Contains("requires solsarix Local to be running", output);
+                    Assert.Contains("btnConnect on", output);
+                }
+                finally
+                {
+                    local.Start();
+                }
+            }
+        }
+
+        [Fact]
+        public void OpenSolsarixAndAssociateEmailAddressOpenTheirPages()
+        {
+            using (var outlook = new OutlookHostProcess(local))
+            {
+                outlook.Send("select 4", "click btnAssociateEmailAddress", "click btnOpenSolsarix");
+                Assert.Equal("op3=&op4=Email=paul.plain@nowhere.example", OutlookHostProcess.Page(local, "general", "addemail"));
+                Assert.NotNull(OutlookHostProcess.Page(local, "dashboard", ""));
+            }
+        }
+
+        [Fact]
+        public void CreateCandidateUsesTheSelectedTextAChosenAttachmentOrTheSendersName()
+        {
+            using (var outlook = new OutlookHostProcess(local))
+            {
+                outlook.Send("select 2", "open 2", "mark 0 12", "dialog yes", "click btnCreateCandidate");
+                Assert.Equal("I would like", Upload(local));
+                Assert.Contains("FromFile=", OutlookHostProcess.Page(local, "candidate", "new"));
+
+                outlook.Send("close", "dialog yes", "dialog pick:cv.txt,chooseButton", "click btnCreateCandidate");
+                Assert.StartsWith("Anna Smith", Upload(local));
+
+                // "Smith, Anna": the part after the comma is the first name.
+                outlook.Send("dialog no", "click btnCreateCandidate");
+                Assert.Equal("op3=&op4=FirstName=Anna&LastName=Smith&Email=anna.smith@nowhere.example&mode=quick", OutlookHostProcess.Page(local, "candidate", "new"));
+            }
+        }
+
+        [Fact]
+        public void CreateContactAndCreatePositionOpenTheirPages()
+        {
+            using (var outlook = new OutlookHostProcess(local))
+            {
+                outlook.Send("select 4", "click btnCreateContact");
+                Assert.Equal("op3=&op4=FirstName=Paul&LastName=Plain&Email=paul.plain@nowhere.example", OutlookHostProcess.Page(local, "contact", "new"));
+
+                // The position of a mail linked to a contact names the contact.
+                outlook.Send("select 1", "dialog yes", "dialog pick:resume.txt,chooseButton", "click btnCreatePosition");
+                Assert.StartsWith("Jane Doe", Upload(local));
+                Assert.StartsWith("op3=&op4=contactid=2001&FromFile=", OutlookHostProcess.Page(local, "position", "new"));
+            }
+        }
+
+        [Fact]
+        public void CreateNoteOpensTheRecordOrAddsAQuickNoteWithTheDefaultOrChosenAction()
+        {
+            using (var outlook = new OutlookHostProcess(local, null, "DefaultIncomingNoteActionID=12"))
+            {
+                outlook.Send("select 5", "click btnCreateNoteSolsarix");
+                Assert.Contains("please find my resume attached", Upload(local));
+                Assert.StartsWith("op3=1001&op4=tiptrigger=btnAddNewNote&FromFile=", OutlookHostProcess.Page(local, "candidate", "manage"));
+
+                outlook.Send("click btnCreateNoteBlankSolsarix");
+                Assert.Equal("op3=1001&op4=tiptrigger=btnAddNewNote", OutlookHostProcess.Page(local, "candidate", "manage"));
+
+                var output = outlook.Send("click btnCreateNoteQuick");
+                Assert.Contains("btnCreateNote \"Create Note (Quick)\" on", output);
+                var note = local.Server.Notes.Last();
+                Assert.Equal(new[] { "12", "1", "1001" }, new[] { note.NoteActionID, note.AboutTypeID, note.ReferenceID });
+                Assert.Contains("please find my resume attached", note.Body);
+
+                // The chooser shows the actions' names and hands on the chosen one's ID.
+                outlook.Send("set UseDefaultNoteActions=False", "dialog show,pick:E-mail Sent,okButton", "click btnCreateNote");
+                Assert.Contains("noteActionsListView=E-mail Sent|E-mail Received|Phone Call", outlook.Output);
+                Assert.Equal("11", local.Server.Notes.Last().NoteActionID);
+            }
+        }
+
+        [Fact]
+        public void ScheduledItemOpenRecordAndUploadAttachmentReachTheLinkedRecord()
+        {
+            using (var outlook = new OutlookHostProcess(local))
+            {
+                outlook.Send("select 5", "click btnCreateScheduledItem");
+                Assert.Equal("op3=1001&op4=tiptrigger=btnAddNewScheduledItem", OutlookHostProcess.Page(local, "candidate", "manage"));
+
+                outlook.Send("click btnOpenRecord");
+                Assert.Equal("op3=1001&op4=", OutlookHostProcess.Page(local, "candidate", "manage"));
+
+                outlook.Send("dialog pick:photo.png,chooseButton", "click btnUploadAttachment");
+                Assert.Equal(File.ReadAllBytes(Path.Combine(OutlookHostProcess.Bin, "Mails", "photo.png")), local.Server.Uploads.Last().Content);
+                Assert.StartsWith("op3=1001&op4=tiptrigger=btnAddNewAttachment&FromFile=", OutlookHostProcess.Page(local, "candidate", "manage"));
+            }
+        }
+
+        [Fact]
+        public void LinkAndUnlinkSelectedMailsAndTheTopOfTheInbox()
+        {
+            using (var outlook = new OutlookHostProcess(local, null, "EnableAutomaticLinking=False", "LinkTopNumber=0"))
+            {
+                outlook.Send("select 1", "click btnLink");
+                Assert.Contains("categories=Contact; solsarixAboutTypeID=2 solsarixReferenceID=2001 solsarixAboutType=Contact", outlook.Mail(1));
+
+                // An unknown sender is marked checked and stays unlinked (its record buttons stay off).
+                var output = outlook.Send("select 4", "click btnLink");
+                Assert.Contains("categories=; solsarixChecked=", outlook.Mail(4));
+                Assert.DoesNotContain("solsarixReferenceID", outlook.Mail(4));
+                Assert.Contains("btnCreateCandidate on", output.Substring(output.LastIndexOf("ribbon")));
+
+                outlook.Send("select 1", "click btnUnlink");
+                Assert.Contains("categories=; solsarixEntityList=; saved", outlook.Mail(1));
+
+                // LinkTopNumber 0: the newest mail only.
+                outlook.Send("click btnLinkTop");
+                Assert.Contains("categories=Candidate; solsarixAboutTypeID=1 solsarixReferenceID=1001", outlook.Mail(5));
+                Assert.DoesNotContain("solsarixChecked", outlook.Mail(3));
+
+                outlook.Send("click btnUnlinkTop");
+                Assert.Contains("categories=; solsarixEntityList=; saved", outlook.Mail(5));
+            }
+        }
+
+        [Fact]
+        public void AutomaticLinkingLinksASelectedAndANewMail()
+        {
+            using (var outlook = new OutlookHostProcess(local))
+            {
+                outlook.Send("select 3", "receive");
+                Assert.Contains("categories=Candidate; solsarixAboutTypeID=1 solsarixReferenceID=1002", outlook.Mail(3));
+                Assert.Contains("categories=Candidate; solsarixAboutTypeID=1 solsarixReferenceID=1003", outlook.Mail(6));
+            }
+        }
+
+        [Fact]
+        public void SendAndCreateNoteAddsANoteForEachKnownRecipientAndSends()
+        {
+            using (var outlook = new OutlookHostProcess(local, null, "DefaultOutgoingNoteActionID=11"))
+            {
+                int before = local.Server.Notes.Count;
+                outlook.Send("compose jane.doe@mail.example;nobody@nowhere.example;carl@client.example Interview on Monday", "click btnSendCreateNote");
+                var notes = local.Server.Notes.Skip(before).ToList();
+                Assert.Equal(new[] { "1001", "2001" }, notes.Select(n => n.ReferenceID));
+                Assert.All(notes, n => Assert.Equal("11", n.NoteActionID));
+                Assert.All(notes, n => Assert.Equal("Interview on Monday", n.Body));
+                Assert.EndsWith("; saved; sent", outlook.Mail(7).Trim());
+            }
+        }
+
+        [Fact]
+        public void InspectorAboutAndHelpShowTheirDialogs()
+        {
+            using (var outlook = new OutlookHostProcess(local, null, "EnableInspector=True"))
+            {
+                var output = outlook.Send("select 5", "dialog show,cancelButton", "click btnInspector");
+                Assert.Contains("senderLabel=Jane Doe", output);
+                Assert.Contains("ccRecipientsLabel=boss@recruiter.example", output);
+                Assert.Contains("attachmentsListView=resume.txt|photo.png", output);
+                Assert.Contains("SolsarixAboutTypeIDTextBox=1;", output);
+                Assert.Contains("SolsarixReferenceIDTextBox=1001", output);
+
+                output = outlook.Send("dialog show,btnOK", "click btnAbout", "click btnHelp");
+                Assert.Contains("dialog \"About solsarix.Addin.Outlook2013\"", output);
+                Assert.True(LocalFixture.WaitForLine(local.HelpLog, "help.chm"));
+            }
+        }
+
+        [Fact]
+        public void SavedOptionsChangeTheRibbonModeAndLinking()
+        {
+            string dataHome = Path.Combine(Path.GetTempPath(), "solsarix-outlook-" + Guid.NewGuid().ToString("N"));
+            using (var outlook = new OutlookHostProcess(local, dataHome))
+                outlook.Send("dialog rdbClassic,ckbAutomaticLinking=false,btnOK", "click btnOptions");
+
+            using (var outlook = new OutlookHostProcess(local, dataHome))
+            {
+                Assert.Contains("ribbon Microsoft.Outlook.Explorer (TabMail)", outlook.Output);
+                outlook.Send("select 3");
+                Assert.DoesNotContain("solsarixChecked", outlook.Mail(3));
+            }
+        }
+    }
+}
