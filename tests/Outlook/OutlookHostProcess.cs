@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
-using System.Web;
 using solsarix.Tests.Local;
 
 namespace solsarix.Tests.Outlook
@@ -23,9 +22,8 @@ namespace solsarix.Tests.Outlook
         /// <summary>dataHome holds the add-in's saved options (its user.config); a new folder means the defaults.</summary>
         public OutlookHostProcess(LocalFixture local, string dataHome = null, params string[] savedOptions)
         {
-            // Outlook starts after Local's hidden window is up.
-            for (int i = 0; i < 100 && LocalFixture.FindWindow(null, "solsarixLocalHidden") == IntPtr.Zero; i++)
-                System.Threading.Thread.Sleep(100);
+            if (local.Process != null)
+                WaitForLocal();
             var info = new ProcessStartInfo("mono", "\"" + Path.Combine(Bin, "OutlookHost.exe") + "\" " + string.Join(" ", savedOptions.Select(o => "\"set " + o + "\"")))
             {
                 UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
@@ -40,6 +38,13 @@ namespace solsarix.Tests.Outlook
             process.BeginOutputReadLine();
             process.BeginErrorReadLine();
             Send();
+        }
+
+        /// <summary>Outlook starts after Local's hidden window is up.</summary>
+        public static void WaitForLocal()
+        {
+            for (int i = 0; i < 100 && LocalFixture.FindWindow(null, "solsarixLocalHidden") == IntPtr.Zero; i++)
+                System.Threading.Thread.Sleep(100);
         }
 
         public string Output { get { lock (output) return output.ToString(); } }
@@ -63,18 +68,8 @@ namespace solsarix.Tests.Outlook
             return Output.Split('\n').LastOrDefault(l => l.StartsWith("mail " + number + ": ")) ?? "";
         }
 
-        /// <summary>The query (op4, decoded) of the last page the browser stand-in opened for this record type and verb.</summary>
-        public static string Page(LocalFixture local, string type, string verb)
-        {
-            string line = null;
-            for (int i = 0; i < 50 && line == null; i++, System.Threading.Thread.Sleep(100))
-                line = LocalFixture.Read(local.BrowserLog).Split('\n').LastOrDefault(l => l.Contains("op1=" + type + "&op2=" + verb + "&"));
-            return line == null ? null : HttpUtility.UrlDecode(line.Substring(line.IndexOf("op3=")).Trim());
-        }
-
         public void Dispose()
         {
-            File.AppendAllText("/tmp/outlook/host.log", "=====\n" + Output);
             process.StandardInput.Close();
             if (!process.WaitForExit(30000))
                 process.Kill();

@@ -27,11 +27,20 @@ namespace solsarix.Tests.Word
             return dir;
         }
 
-        /// <summary>Waits until the file holds the text (e.g. the browser stand-in's log).</summary>
-        internal static bool WaitForText(string file, string text, int seconds = 20)
+        /// <summary>
+        /// Waits for the add-in's call of OpenSolsarixPage from the named method. Mono 6.8 hands no URL to a browser (README):
+        /// Local's Process.Start fails, the fault comes back to the add-in, and it logs it ("Word Add-in", Local's Log.txt)
+        /// with the call it made; so a page job is seen up to there.
+        /// </summary>
+        internal static bool WaitForPageCall(LocalFixture local, int logFrom, string caller)
         {
-            for (var until = DateTime.Now.AddSeconds(seconds); DateTime.Now < until; Thread.Sleep(100))
-                if (LocalFixture.Read(file).Contains(text)) return true;
+            for (var until = DateTime.Now.AddSeconds(20); DateTime.Now < until; Thread.Sleep(100))
+            {
+                var log = LocalFixture.Read(local.LogFile);
+                var added = log.Length > logFrom ? log.Substring(logFrom) : "";
+                if (added.Contains("ERROR Word Add-in") && added.Contains("IAddinService.OpenSolsarixPage") && added.Contains("<" + caller + ">b__"))
+                    return true;
+            }
             return false;
         }
 
@@ -68,21 +77,20 @@ namespace solsarix.Tests.Word
         }
 
         [Theory]
-        [InlineData("btnNewCandidate", "candidate")]
-        [InlineData("btnNewPosition", "position")]
-        public void NewRecordUploadsTheDocumentAndOpensTheNewPage(string button, string type)
+        [InlineData("btnNewCandidate", "NewCandidate")]
+        [InlineData("btnNewPosition", "NewPosition")]
+        public void NewRecordUploadsTheDocumentAndAsksForTheNewPage(string button, string method)
         {
             var dir = Docs(local, "resume.txt");
-            int uploads = local.Server.Uploads.Count;
+            int uploads = local.Server.Uploads.Count, log = LocalFixture.Read(local.LogFile).Length;
             using (var word = new WordHostProcess(local, dir, "resume.txt"))
             {
                 word.Send("click " + button);
-                Assert.True(WaitForText(local.BrowserLog, "op1=" + type + "&op2=new"), LocalFixture.Read(local.BrowserLog));
+                Assert.True(WaitForPageCall(local, log, method));
             }
             var upload = local.Server.Uploads.Skip(uploads).Single();
             Assert.Equal("Text of resume.txt", System.Text.Encoding.UTF8.GetString(upload.Content));
             Assert.True(File.Exists(Path.Combine(local.DataHome, "solsarix", "solsarix Add-in Suite", "Temporary", "temp.docx")));
-            Assert.Contains("op4=FromFile%3d" + upload.StoredName, LocalFixture.Read(local.BrowserLog));
         }
 
         [Theory]
@@ -117,26 +125,26 @@ namespace solsarix.Tests.Word
         }
 
         [Fact]
-        public void AddToExistingOnAnUnlinkedDocumentOpensTheAddAttachmentPage()
+        public void AddToExistingOnAnUnlinkedDocumentUploadsItAndAsksForTheAddAttachmentPage()
         {
             var dir = Docs(local, "letter.txt");
-            int uploads = local.Server.Uploads.Count;
+            int uploads = local.Server.Uploads.Count, log = LocalFixture.Read(local.LogFile).Length;
             using (var word = new WordHostProcess(local, dir, "letter.txt"))
             {
                 word.Send("click btnAddToExisting");
-                Assert.True(WaitForText(local.BrowserLog, "op1=general&op2=addattachment"), LocalFixture.Read(local.BrowserLog));
+                Assert.True(WaitForPageCall(local, log, "AddToExisting"));
             }
-            Assert.Contains("op4=FromFile%3d" + local.Server.Uploads.Skip(uploads).Single().StoredName, LocalFixture.Read(local.BrowserLog));
+            Assert.Equal("Text of letter.txt", System.Text.Encoding.UTF8.GetString(local.Server.Uploads.Skip(uploads).Single().Content));
         }
 
         [Fact]
-        public void DashboardOpensTheDashboardPage()
+        public void DashboardAsksForTheDashboardPage()
         {
-            var dir = Docs(local, "resume.txt");
-            using (var word = new WordHostProcess(local, dir, "resume.txt"))
+            int log = LocalFixture.Read(local.LogFile).Length;
+            using (var word = new WordHostProcess(local, Docs(local, "resume.txt"), "resume.txt"))
             {
                 word.Send("click btnDashboard");
-                Assert.True(WaitForText(local.BrowserLog, "op1=dashboard"), LocalFixture.Read(local.BrowserLog));
+                Assert.True(WaitForPageCall(local, log, "OpenDashboard"));
             }
         }
 

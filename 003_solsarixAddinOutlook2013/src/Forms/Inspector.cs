@@ -71,7 +71,7 @@ namespace solsarix.Addin.Outlook2013.Forms
                 }
             }
             attachmentsListView.Visible = attachmentsListView.Items.Count > 0;
-            attachmentsMessageLabel.Visible = !attachmentsListView.Visible;
+            attachmentsMessageLabel.Visible = attachmentsListView.Items.Count == 0;
 
             // Reading these properties can write empty values to the mail item (see
             // SolsarixMailItemPropertyHandler).

@@ -46,7 +46,7 @@ namespace solsarix.Addin.Outlook2013.Forms
             }
 
             noteActionsListView.Visible = noteActionsListView.Items.Count > 0;
-            notSupportedLabel.Visible = !noteActionsListView.Visible;
+            notSupportedLabel.Visible = noteActionsListView.Items.Count == 0;
             // OK starts disabled because no row is selected on load.
             okButton.Enabled = noteActionsListView.SelectedItems.Count > 0;
         }
