@@ -64,25 +64,6 @@ namespace OutlookHost
 		public void WriteLine(string line) { writer.WriteLine(line); writer.Flush(); }
 	}
 
-	/// <summary>Passes the add-in's reports to the UI thread and notes when the last one came, so the host knows when a command has settled.</summary>
-	internal class HostContext : SynchronizationContext
-	{
-		public static DateTime Last = DateTime.Now;
-		private readonly WindowsFormsSynchronizationContext inner = new WindowsFormsSynchronizationContext();
-		public override void Post(SendOrPostCallback d, object state) { Last = DateTime.Now; inner.Post(d, state); }
-		public override void Send(SendOrPostCallback d, object state) { Last = DateTime.Now; inner.Send(d, state); }
-		public override SynchronizationContext CreateCopy() { return this; }
-
-		/// <summary>Pool threads at work (the add-in's BackgroundWorkers run there).</summary>
-		public static int Busy()
-		{
-			int max, available, io;
-			ThreadPool.GetMaxThreads(out max, out io);
-			ThreadPool.GetAvailableThreads(out available, out io);
-			return max - available;
-		}
-	}
-
 	/// <summary>One ribbon (explorer, read or compose window) built from the add-in's XML.</summary>
 	internal class HostRibbon : IRibbonUI
 	{
@@ -126,7 +107,6 @@ namespace OutlookHost
 			settle = int.Parse(Program.Option(ref args, "--settle") ?? "400");
 			AppDomain.CurrentDomain.UnhandledException += (s, e) => Print("unhandled: " + e.ExceptionObject);
 			System.Windows.Forms.Application.ThreadException += (s, e) => Print("unhandled: " + e.Exception);
-			SynchronizationContext.SetSynchronizationContext(new HostContext());
 			var dialogTimer = new System.Windows.Forms.Timer { Interval = 200 };
 			dialogTimer.Tick += (s, e) => AnswerDialog();
 			dialogTimer.Start();
@@ -141,7 +121,7 @@ namespace OutlookHost
 			{
 				Print("> " + command);
 				var before = mails.Select(Describe).ToList();
-				idle = HostContext.Busy();
+				idle = Busy();
 				threads = Threads();
 				try
 				{
@@ -196,6 +176,14 @@ namespace OutlookHost
 					SentOn = (DateTime)m.Attribute("sent"),
 				};
 				mail.Sender = new AddressEntry { Name = mail.SenderName, Address = mail.SenderEmailAddress, Type = "SMTP", AddressEntryUserType = OlAddressEntryUserType.olSmtpAddressEntry };
+				if (m.Attribute("exchange") != null)
+				{
+					// An Exchange sender: the mail carries the X.500 name, the SMTP address only the Exchange user has.
+					mail.SenderEmailType = mail.Sender.Type = "EX";
+					mail.SenderEmailAddress = mail.Sender.Address = (string)m.Attribute("exchange");
+					mail.Sender.AddressEntryUserType = OlAddressEntryUserType.olExchangeUserAddressEntry;
+					mail.Sender.SmtpAddress = (string)m.Attribute("address");
+				}
 				foreach (string to in ((string)m.Attribute("to") ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
 					mail.Recipients.Add(to);
 				mail.CC = (string)m.Attribute("cc");
@@ -214,7 +202,7 @@ namespace OutlookHost
 		{
 			Type type = addinAssembly.GetTypes().First(t => t.GetCustomAttributes(typeof(StartupObjectAttribute), false).Any());
 			var entry = (IEntryPoint)Activator.CreateInstance(type, new Microsoft.Office.Tools.Outlook.Factory(), (IServiceProvider)this);
-			idle = HostContext.Busy();
+			idle = Busy();
 			threads = Threads();
 			entry.Initialize(this);
 			entry.InitializeDataBindings();
@@ -364,7 +352,7 @@ namespace OutlookHost
 					SetSetting(rest);
 					break;
 				case "wait":
-					Settle(int.Parse(rest));
+					Pump(int.Parse(rest));
 					break;
 				default:
 					Print("unknown command; " + "see --help");
@@ -416,21 +404,34 @@ namespace OutlookHost
 		}
 
 		/// <summary>
-		/// Lets the add-in's work finish: pumps messages until no thread started by the command still runs and nothing
-		/// was posted for a while (at most 3 s of silence, as threads the command started may stay for good).
+		/// Lets the add-in's work finish: pumps messages until no thread the command started has run for quietMs (pool
+		/// threads run its BackgroundWorkers, own threads its service calls); threads left running for good end it after 3 s.
 		/// </summary>
 		private void Settle(int quietMs)
 		{
-			DateTime start = DateTime.Now;
-			HostContext.Last = DateTime.Now;
-			while ((DateTime.Now - start).TotalSeconds < 30)
+			DateTime start = DateTime.Now, active = DateTime.Now;
+			while ((DateTime.Now - active).TotalMilliseconds < quietMs && (DateTime.Now - start).TotalMilliseconds < Math.Max(3000, quietMs))
 			{
 				System.Windows.Forms.Application.DoEvents();
 				Thread.Sleep(10);
-				double silence = (DateTime.Now - HostContext.Last).TotalMilliseconds;
-				if ((silence >= quietMs && HostContext.Busy() <= idle && Threads() <= threads) || silence >= 3000)
-					break;
+				if (Busy() > idle || Threads() > threads)
+					active = DateTime.Now;
 			}
+		}
+
+		/// <summary>Pumps messages for ms milliseconds (timers of the add-in run).</summary>
+		private static void Pump(int ms)
+		{
+			for (DateTime end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end; Thread.Sleep(10))
+				System.Windows.Forms.Application.DoEvents();
+		}
+
+		private static int Busy()
+		{
+			int max, available, io;
+			ThreadPool.GetMaxThreads(out max, out io);
+			ThreadPool.GetAvailableThreads(out available, out io);
+			return max - available;
 		}
 
 		private static int Threads()

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -31,27 +32,59 @@ namespace solsarix.Tests.Local
         [Fact]
         public void ExitAsksFirstThenClosesTheServiceAndItsRegistryEntry()
         {
-            // Program.Main on its own thread of this process, with no saved login.
-            if (Program.options != null) Program.options.Dispose();
-            solsarix.Local.Properties.Settings.Default.LoginCredentials = null;
-            var main = new Thread(() => InProcess.Call("Main", new object[] { new string[0] }));
+            // Program.Main in an AppDomain of its own (its own Program and WinForms state) with Local's config, no login saved.
+            var setup = new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = Path.Combine(LocalFixture.Root, "bin", "solsarix.Local.exe.config") };
+            AppDomain domain = AppDomain.CreateDomain("solsarix Local", null, setup);
+            try
+            {
+                var main = (MainInDomain)domain.CreateInstanceAndUnwrap(typeof(MainInDomain).Assembly.FullName, typeof(MainInDomain).FullName);
+                main.Start();
+                int pid = Process.GetCurrentProcess().Id, port = 0;
+                Assert.True(InProcess.Until(() => (port = LocalFixture.RegisteredPort(pid)) != 0 && LocalFixture.FindWindow(null, "solsarixLocalHidden") != IntPtr.Zero, 60));
+
+                foreach (var answer in new[] { DialogResult.No, DialogResult.Yes })
+                {
+                    Assert.StartsWith("Are you sure you want to exit solsarix Local?", main.Exit(answer));
+                    Assert.Equal(answer == DialogResult.Yes, main.Join(10000));
+                    Assert.Equal(answer == DialogResult.Yes ? 0 : port, LocalFixture.RegisteredPort(pid));
+                }
+                using (var client = new solsarix.Local.AddinService.AddinServiceClient(LocalFixture.Binding(), new System.ServiceModel.EndpointAddress("net.tcp://localhost:" + port + "/AddinService")))
+                    Assert.Throws<System.ServiceModel.EndpointNotFoundException>(() => client.Ping());
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+    }
+
+    /// <summary>Runs Program.Main on a thread of the AppDomain it is created in, and clicks the tray's Exit there.</summary>
+    public class MainInDomain : MarshalByRefObject
+    {
+        private Thread main;
+
+        public void Start()
+        {
+            main = new Thread(() => InProcess.Call("Main", new object[] { new string[0] }));
             main.SetApartmentState(ApartmentState.STA);
             main.Start();
-            int pid = Process.GetCurrentProcess().Id, port = 0;
-            Assert.True(InProcess.Until(() => (port = LocalFixture.RegisteredPort(pid)) != 0 && LocalFixture.FindWindow(null, "solsarixLocalHidden") != IntPtr.Zero, 60));
+        }
 
-            foreach (var answer in new[] { DialogResult.No, DialogResult.Yes })
-            {
-                Program.options.BeginInvoke(new Action(() => Program.NotificationIcon.ContextMenu.MenuItems.Cast<MenuItem>().Single(i => i.Text == "&Exit").PerformClick()));
-                Form box = null;
-                Assert.True(InProcess.Until(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "solsarix" && f.Visible)) != null));
-                Assert.StartsWith("Are you sure you want to exit solsarix Local?", InProcess.MessageText(box));
-                box.Invoke(new Action(() => box.DialogResult = answer));
-                Assert.Equal(answer == DialogResult.Yes, main.Join(10000));
-                Assert.Equal(answer == DialogResult.Yes ? 0 : port, LocalFixture.RegisteredPort(pid));
-            }
-            using (var client = new solsarix.Local.AddinService.AddinServiceClient(LocalFixture.Binding(), new System.ServiceModel.EndpointAddress("net.tcp://localhost:" + port + "/AddinService")))
-                Assert.Throws<System.ServiceModel.EndpointNotFoundException>(() => client.Ping());
+        /// <summary>Clicks Exit and gives the confirmation this answer; returns the question asked.</summary>
+        public string Exit(DialogResult answer)
+        {
+            Program.options.BeginInvoke(new Action(() => Program.NotificationIcon.ContextMenu.MenuItems.Cast<MenuItem>().Single(i => i.Text == "&Exit").PerformClick()));
+            Form box = null;
+            for (var until = DateTime.Now.AddSeconds(15); box == null && DateTime.Now < until; Thread.Sleep(50))
+                box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "solsarix" && f.Visible);
+            string question = InProcess.MessageText(box);
+            box.Invoke(new Action(() => box.DialogResult = answer));
+            return question;
+        }
+
+        public bool Join(int milliseconds)
+        {
+            return main.Join(milliseconds);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace solsarix.Tests.Outlook
 {
     /// <summary>
     /// The Outlook add-in's jobs, run in the stand-in Outlook (stubs/OutlookHost) against solsarix Local and the server
-    /// stand-in. Inbox (stubs/OutlookHost/mails.xml): 1 Carl Client (contact 2001, resume.txt), 2 "Smith, Anna" (unknown,
+    /// stand-in. Inbox (stubs/OutlookHost/mails.xml): 1 Carl Client (contact 2001, an Exchange sender, resume.txt), 2 "Smith, Anna" (unknown,
     /// cv.txt), 3 "Roe, John" (candidate 1002), 4 Paul Plain (unknown), 5 Jane Doe (candidate 1001, resume.txt + photo.png);
     /// 6 Mary Major (candidate 1003) arrives on "receive".
     /// </summary>

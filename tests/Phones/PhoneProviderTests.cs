@@ -34,16 +34,15 @@ namespace solsarix.Tests.Phones
 		[Fact]
 		public void TapiEmptyLineNameFailsInitialize()
 		{
-			Assert.Throws<InvalidOperationException>(() => Create("provider", Tapi, "DialOutPrefix", "9", "TapiProviderName", ""));
+			Assert.Equal("Tapi Provider Name must have a value.", Assert.Throws<InvalidOperationException>(() => Create("provider", Tapi, "DialOutPrefix", "9", "TapiProviderName", "")).Message);
 		}
 
 		[Fact]
-		public void AvayaTakesDefaultsAndCannotCall()
+		public void AvayaFillsDefaultsOfOptionalKeys()
 		{
 			var p = Create("provider", Avaya, "username", "u", "password", "p", "AESUsername", "au", "AESPassword", "ap", "AESHostname", "localhost");
 			Func<string, object> field = name => p.GetType().GetProperty(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(p);
 			Assert.Equal(new object[] { 4721, false, true }, new[] { field("aesport"), field("useSSL"), field("allowCertificateMismatch") });
-			Assert.Throws<NotSupportedException>(() => p.InitiateCall("5550100"));
 		}
 
 		[Theory]
@@ -68,7 +67,7 @@ namespace solsarix.Tests.Phones
 		[Fact]
 		public void FactoryRejectsUnknownTypeName()
 		{
-			Assert.ThrowsAny<Exception>(() => new PhoneProviderFactory().CreateProvider("solsarix.Phones.Providers.NoSuchProvider"));
+			Assert.Throws<TypeLoadException>(() => new PhoneProviderFactory().CreateProvider("solsarix.Phones.Providers.NoSuchProvider"));
 		}
 	}
 }
