@@ -260,12 +260,14 @@ namespace solsarix.Stubs
 		XElement AddNote(NameValueCollection form, XElement me, Func<string, bool> mayUse)
 		{
 			Func<bool, string, XElement> result = (ok, text) => new XElement("CompositeNoteCallResult", new XElement("Success", ok ? "true" : "false"), new XElement("Messages", new XElement("string", text)));
-			var action = data.Element("NoteActions").Elements().FirstOrDefault(a => (string)a.Attribute("ID") == form["NoteActionID"]);
+			// "-1" is the add-ins' "Default": the action the data names as DefaultID.
+			string actionId = form["NoteActionID"] == "-1" ? (string)data.Element("NoteActions").Attribute("DefaultID") : form["NoteActionID"];
+			var action = data.Element("NoteActions").Elements().FirstOrDefault(a => (string)a.Attribute("ID") == actionId);
 			if (action == null) return result(false, "Unknown note action " + form["NoteActionID"] + ".");
 			if (!mayUse(form["EntityID"] ?? "")) return result(false, "No access to entity " + form["EntityID"] + ".");
 			var r = Record(form["AboutTypeID"], form["ReferenceID"]);
 			if (r == null || !Same((string)r.Attribute("Entity"), form["EntityID"])) return result(false, "No record " + form["ReferenceID"] + " of type " + form["AboutTypeID"] + " in this entity.");
-			var note = new RecordedNote { NoteActionID = form["NoteActionID"], UserID = form["UserID"], EntityID = form["EntityID"], AboutTypeID = form["AboutTypeID"], ReferenceID = form["ReferenceID"], Body = form["Body"] ?? "", AddedOn = DateTime.Now };
+			var note = new RecordedNote { NoteActionID = actionId, UserID = form["UserID"], EntityID = form["EntityID"], AboutTypeID = form["AboutTypeID"], ReferenceID = form["ReferenceID"], Body = form["Body"] ?? "", AddedOn = DateTime.Now };
 			lock (lastNotes) lastNotes[r.Name.LocalName + "/" + note.ReferenceID] = note.AddedOn;
 			Record(notes, note, "note '" + (string)action.Attribute("Name") + "' for " + r.Name.LocalName + " " + note.ReferenceID + ": " + note.Body);
 			return result(true, "Note '" + (string)action.Attribute("Name") + "' added to " + (string)r.Attribute("FullName") + ".");

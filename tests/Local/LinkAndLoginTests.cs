@@ -39,5 +39,19 @@ namespace solsarix.Tests.Local
                 Assert.Equal(new[] { "BroadSoft", "alice.bs", "555-010-0101" }, new[] { call.Server, call.User, call.Number });
             }
         }
+
+        [Theory]
+        [InlineData("http://localhost:8080/solsarix/Candidates/View?op1=1", true)]
+        [InlineData("HTTP://LOCALHOST:8080/SOLSARIX/x", true)]
+        [InlineData("http://localhost:8080/other/x", false)]
+        [InlineData("http://localhost:8081/solsarix/x", false)]
+        [InlineData("http://user@localhost:8080/solsarix/x", false)]
+        [InlineData("file:///solsarix/x", false)]
+        public void AnOpenPageLinkMayOnlyLeadUnderTheBaseUrl(string target, bool allowed)
+        {
+            // The rule solsarix:openpage applies before it hands the page to the browser.
+            var rule = typeof(solsarix.Local.Program).GetMethod("IsWithinBaseUrl", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            Assert.Equal(allowed, rule.Invoke(null, new object[] { new System.Uri(target), new System.Uri("http://localhost:8080/solsarix/") }));
+        }
     }
 }

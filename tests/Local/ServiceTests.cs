@@ -137,6 +137,7 @@ namespace solsarix.Tests.Local
             using (var client = local.Client())
                 Assert.False(client.AddNote("1", "1001", "99", "text"));
             Assert.Equal(notes, local.Server.Notes.Count);
+            Assert.True(LocalFixture.WaitForWindow("Unknown note action 99. "));
         }
 
         [Fact]

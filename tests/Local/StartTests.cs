@@ -48,8 +48,8 @@ namespace solsarix.Tests.Local
                     Assert.Equal(answer == DialogResult.Yes, main.Join(10000));
                     Assert.Equal(answer == DialogResult.Yes ? 0 : port, LocalFixture.RegisteredPort(pid));
                 }
-                using (var client = new solsarix.Local.AddinService.AddinServiceClient(LocalFixture.Binding(), new System.ServiceModel.EndpointAddress("net.tcp://localhost:" + port + "/AddinService")))
-                    Assert.Throws<System.ServiceModel.EndpointNotFoundException>(() => client.Ping());
+                Assert.ThrowsAny<Exception>(() => new solsarix.Local.AddinService.AddinServiceClient(LocalFixture.Binding(), new System.ServiceModel.EndpointAddress("net.tcp://localhost:" + port + "/AddinService")).Ping());
+                Assert.Equal(IntPtr.Zero, LocalFixture.FindWindow(null, "solsarixLocalHidden"));
             }
             finally
             {

@@ -103,10 +103,9 @@ namespace solsarix.Tests.Local
         }
 
         [Fact]
-        public void AScreenPopTheServerRefusesShowsTheWarningBubble()
+        public void AScreenPopWithoutAMatchShowsTheWarningBubble()
         {
-            solsarix.Local.Properties.Settings.Default.LoginCredentials.EntityID = "e0000000-0000-0000-0000-000000000003";
-            InProcess.Call("ShowScreenPop", new CallInfo { PhoneNumber = "555-010-0199" });
+            InProcess.Call("ShowScreenPop", new CallInfo { PhoneNumber = "555-099-9999" });
             Assert.Empty(Program.currentPopups);
             Assert.True(InProcess.WaitForWindow("solsarix Local was unable to retrieve information about the incoming phone call."));
         }

@@ -10,7 +10,7 @@ namespace solsarix.Tests.Outlook
     /// <summary>
     /// The Outlook add-in's jobs, run in the stand-in Outlook (stubs/OutlookHost) against solsarix Local and the server
     /// stand-in. Inbox (stubs/OutlookHost/mails.xml): 1 Carl Client (contact 2001, an Exchange sender, resume.txt), 2 "Smith, Anna" (unknown,
-    /// cv.txt), 3 "Roe, John" (candidate 1002), 4 Paul Plain (unknown), 5 Jane Doe (candidate 1001, resume.txt + photo.png);
+    /// cv.txt + photo.png), 3 "Roe, John" (candidate 1002), 4 Paul Plain (unknown), 5 Jane Doe (candidate 1001, resume.txt + photo.png);
     /// 6 Mary Major (candidate 1003) arrives on "receive".
     /// </summary>
     public class OutlookTests : IClassFixture<LocalFixture>
@@ -91,7 +91,9 @@ namespace solsarix.Tests.Outlook
                 outlook.Send("select 2", "open 2", "mark 0 12", "dialog yes", "click btnCreateCandidate");
                 Assert.Equal("I would like", Upload(local));
 
-                outlook.Send("close", "dialog yes", "dialog pick:cv.txt,chooseButton", "click btnCreateCandidate");
+                // Images are not offered as a resume.
+                var output = outlook.Send("close", "dialog yes", "dialog show,pick:cv.txt,chooseButton", "click btnCreateCandidate");
+                Assert.Contains("  attachmentsListView=cv.txt" + Environment.NewLine, output);
                 Assert.StartsWith("Anna Smith", Upload(local));
             }
         }

@@ -1,3 +1,5 @@
+using System;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace solsarix.Local.Forms
@@ -5,7 +7,8 @@ namespace solsarix.Local.Forms
     /// <summary>
     /// The main form of solsarix Local's message loop. Its window exists with the title
     /// solsarixLocalHidden, by which a second instance and the Office add-ins find the running
-    /// one, and it is never shown.
+    /// one, and it is not seen: a borderless pixel outside the screen, hidden as soon as the
+    /// message loop has shown it (Mono's loop does not start for a main form that refuses to show).
     /// </summary>
     public class Invisible : Form
     {
@@ -14,13 +17,15 @@ namespace solsarix.Local.Forms
             Text = "solsarixLocalHidden";
             ShowInTaskbar = false;
             FormBorderStyle = FormBorderStyle.None;
+            StartPosition = FormStartPosition.Manual;
+            Location = new Point(-32000, -32000);
+            Size = new Size(1, 1);
         }
 
-        protected override void SetVisibleCore(bool value)
+        protected override void OnShown(EventArgs e)
         {
-            // Application.Run asks to show it: create the window but keep it hidden.
-            if (value && !IsHandleCreated) CreateHandle();
-            base.SetVisibleCore(false);
+            base.OnShown(e);
+            Hide();
         }
     }
 }
