@@ -75,6 +75,8 @@ namespace solsarix.Tests.Local
             Assert.True(InProcess.WaitForWindow("Client Discovery is disabled. Credentials will be validated against exactly what is entered for the URLs."));
             Assert.True(Valid(options));
             Assert.Equal(local.Server.WebServiceUrl, Settings.Default.LoginCredentials.ClientInfo.WebServiceURL);
+            // The service's SSO providers became buttons.
+            Assert.Equal(new[] { "Sign in with QA Identity" }, InProcess.Find<FlowLayoutPanel>(options, "flowLayoutPanelSSO").Controls.Cast<Control>().Select(c => c.Text));
         }
 
         [Fact]

@@ -9,6 +9,7 @@ using Xunit;
 
 namespace solsarix.Tests.Local
 {
+    /// <summary>solsarix Local's start (service, registry entry, hidden window, single instance) and its Exit.</summary>
     public class StartTests
     {
         [Fact]
@@ -16,11 +17,9 @@ namespace solsarix.Tests.Local
         {
             using (var local = new LocalFixture())
             {
-                IntPtr hwnd = LocalFixture.FindWindow(null, "solsarixLocalHidden");
-                uint pid;
-                LocalFixture.GetWindowThreadProcessId(hwnd, out pid);
-                Assert.Equal(local.Process.Id, (int)pid);
+                // The fixture waited for HKCU\SOFTWARE\solsarix\Local\Pids\{pid} = port.
                 Assert.True(local.Port >= 21846);
+                Assert.NotEqual(IntPtr.Zero, LocalFixture.FindWindow(null, "solsarixLocalHidden"));
                 using (var client = local.Client()) Assert.True(client.Ping());
 
                 // A second start finds the window and exits at once.
@@ -30,17 +29,20 @@ namespace solsarix.Tests.Local
         }
 
         [Fact]
-        public void ExitAsksFirstThenClosesTheServiceAndItsRegistryEntry()
+        public void OnABusyPortLocalTakesTheNextAndExitAsksFirstThenCleansUp()
         {
             // Program.Main in an AppDomain of its own (its own Program and WinForms state) with Local's config, no login saved.
             var setup = new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = Path.Combine(LocalFixture.Root, "bin", "solsarix.Local.exe.config") };
             AppDomain domain = AppDomain.CreateDomain("solsarix Local", null, setup);
+            // The first port Local would take is busy: it takes a later one.
+            var busy = Enumerable.Range(21846, 1000).Select(p => new System.Net.Sockets.TcpListener(System.Net.IPAddress.Any, p)).First(l => { try { l.Start(); return true; } catch (System.Net.Sockets.SocketException) { return false; } });
             try
             {
                 var main = (MainInDomain)domain.CreateInstanceAndUnwrap(typeof(MainInDomain).Assembly.FullName, typeof(MainInDomain).FullName);
                 main.Start();
                 int pid = Process.GetCurrentProcess().Id, port = 0;
                 Assert.True(InProcess.Until(() => (port = LocalFixture.RegisteredPort(pid)) != 0 && LocalFixture.FindWindow(null, "solsarixLocalHidden") != IntPtr.Zero, 60));
+                Assert.True(port > ((System.Net.IPEndPoint)busy.LocalEndpoint).Port);
 
                 foreach (var answer in new[] { DialogResult.No, DialogResult.Yes })
                 {
@@ -53,6 +55,7 @@ namespace solsarix.Tests.Local
             }
             finally
             {
+                busy.Stop();
                 AppDomain.Unload(domain);
             }
         }
