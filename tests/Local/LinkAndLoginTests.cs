@@ -40,6 +40,18 @@ namespace solsarix.Tests.Local
             }
         }
 
+        [Fact]
+        public void AnOpenPageLinkOpensThePageUnderTheBaseUrl()
+        {
+            using (var local = new LocalFixture())
+            {
+                string url = local.Server.BaseUrl + "Candidates/View?op1=a%26b&op2=&op3=42&op4=&";
+                string log = local.ExpectPage(url);
+                Assert.Equal(0, local.RunAgain("\"solsarix:openpage?subdir=Candidates/View&op1=a%26b&op3=42\""));
+                Assert.True(LocalFixture.WaitForLine(log, url), LocalFixture.Read(log));
+            }
+        }
+
         [Theory]
         [InlineData("http://localhost:8080/solsarix/Candidates/View?op1=1", true)]
         [InlineData("HTTP://LOCALHOST:8080/SOLSARIX/x", true)]

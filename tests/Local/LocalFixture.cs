@@ -175,6 +175,23 @@ namespace solsarix.Tests.Local
             return false;
         }
 
+        /// <summary>Lets Local's Process.Start(url) run: see the static ExpectPage.</summary>
+        public string ExpectPage(string url)
+        {
+            return ExpectPage(Path.Combine(DataHome, "bin"), url);
+        }
+
+        /// <summary>Mono's Process.Start(url) first runs "cwd/url" if it is a program: this puts a script there (in the
+        /// caller's working folder) that appends the url to folder/pages.log, returned for WaitForLine(file, url).</summary>
+        public static string ExpectPage(string folder, string url)
+        {
+            string script = Path.Combine(folder, url.Replace("//", "/")), log = Path.Combine(folder, "pages.log");
+            Directory.CreateDirectory(Path.GetDirectoryName(script));
+            File.WriteAllText(script, "#!/bin/sh\nprintf '%s\\n' '" + url.Replace("'", "'\\''") + "' >> '" + log + "'\n");
+            Run("chmod", "+x", script);
+            return log;
+        }
+
         public static string Read(string file)
         {
             if (!File.Exists(file)) return "";

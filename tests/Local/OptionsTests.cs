@@ -116,6 +116,27 @@ namespace solsarix.Tests.Local
         }
 
         [Fact]
+        public void OpenBaseUrlOpensTheTypedUrl()
+        {
+            Options options = Open(true, LocalFixture.Alice, LocalFixture.AlicePassword);
+            InProcess.Find<TabControl>(options, "tabsAll").SelectedIndex = 1;
+            string url = local.Server.BaseUrl + "solsarix", cwd = Directory.GetCurrentDirectory(), dir = Path.Combine(local.DataHome, "options");
+            InProcess.Find<TextBox>(options, "txtBaseURL").Text = url;
+            Directory.CreateDirectory(dir);
+            Directory.SetCurrentDirectory(dir);
+            try
+            {
+                string log = LocalFixture.ExpectPage(dir, url);
+                InProcess.Find<Button>(options, "btnOpenBaseURL").PerformClick();
+                Assert.True(LocalFixture.WaitForLine(log, url), LocalFixture.Read(log));
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(cwd);
+            }
+        }
+
+        [Fact]
         public void OkWithAChosenEntitySavesItAndReloadsThePhoneSettings()
         {
             Options options = Open(true, LocalFixture.Alice, LocalFixture.AlicePassword);

@@ -141,6 +141,16 @@ namespace solsarix.Tests.Local
         }
 
         [Fact]
+        public void OpenSolsarixPageOpensTheRecruiterPageUnderTheBaseUrl()
+        {
+            string url = local.Server.BaseUrl + "/Recruiter/?op1=contact&op2=view&op3=2001&op4=tab%3dnotes";
+            string log = local.ExpectPage(url);
+            using (var client = local.Client())
+                client.OpenSolsarixPage("Contact", "view", "2001", "tab=notes");
+            Assert.True(LocalFixture.WaitForLine(log, url), LocalFixture.Read(log));
+        }
+
+        [Fact]
         public void ShowNotificationBubbleShowsTheMessage()
         {
             using (var client = local.Client())
