@@ -65,12 +65,18 @@ namespace solsarix.Tests.Outlook
         }
 
         /// <summary>
-        /// Jobs whose only result is a page: Mono 6.8 cannot hand a URL to a browser (README), so Local's Opener fails
-        /// after the add-in's call and the add-in reports it in Local's error bubble.
+        /// Jobs whose only result is a page: each page's script (LocalFixture.ExpectPage) is where Local's Process.Start(url)
+        /// runs it, so each job must open exactly its page. Paul Plain is unknown, Jane Doe is candidate 1001.
         /// </summary>
         [Fact]
-        public void PageJobsAreEnabledAndReachLocal()
+        public void PageJobsOpenTheirPages()
         {
+            var urls = new[] { "dashboard&op2=&op3=&op4=", "general&op2=addemail&op3=&op4=Email%3dpaul.plain%40nowhere.example",
+                "contact&op2=new&op3=&op4=FirstName%3dPaul%26LastName%3dPlain%26Email%3dpaul.plain%40nowhere.example",
+                "candidate&op2=new&op3=&op4=FirstName%3dPaul%26LastName%3dPlain%26Email%3dpaul.plain%40nowhere.example%26mode%3dquick",
+                "candidate&op2=manage&op3=1001&op4=tiptrigger%3dbtnAddNewNote", "candidate&op2=manage&op3=1001&op4=tiptrigger%3dbtnAddNewScheduledItem",
+                "candidate&op2=manage&op3=1001&op4=" }.Select(page => local.Server.BaseUrl + "/Recruiter/?op1=" + page).ToList();
+            var pages = urls.ConvertAll(local.ExpectPage)[0];
             using (var outlook = new OutlookHostProcess(local))
             {
                 var output = outlook.Send("select 4", "click btnOpenSolsarix", "click btnAssociateEmailAddress", "click btnCreateContact",
@@ -78,8 +84,7 @@ namespace solsarix.Tests.Outlook
                     "click btnOpenRecord");
                 Assert.DoesNotContain("is not enabled", output);
                 Assert.DoesNotContain("btnDisconnect hidden", output);
-                Assert.True(LocalFixture.WaitForWindow("An error has occured. If you continue to experience difficulties, please contact your " +
-                    "solsarix administrator and include the solsarix Add-in Suite log."));
+                Assert.All(urls, url => Assert.True(LocalFixture.WaitForLine(pages, url), LocalFixture.Read(pages)));
             }
         }
 
@@ -99,11 +104,15 @@ namespace solsarix.Tests.Outlook
         }
 
         [Fact]
-        public void CreatePositionUploadsAChosenAttachment()
+        public void CreatePositionUploadsAChosenAttachmentAndOpensTheNewPage()
         {
             using (var outlook = new OutlookHostProcess(local))
             {
-                outlook.Send("select 1", "dialog yes", "dialog pick:resume.txt,chooseButton", "click btnCreatePosition");
+                using (var pages = new Word.UploadPages(local, name => local.Server.BaseUrl + "/Recruiter/?op1=position&op2=new&op3=&op4=contactid%3d2001%26FromFile%3d" + name))
+                {
+                    outlook.Send("select 1", "dialog yes", "dialog pick:resume.txt,chooseButton", "click btnCreatePosition");
+                    Assert.True(pages.Opened());
+                }
                 Assert.StartsWith("Jane Doe", Upload(local));
             }
         }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using solsarix.Addin.Common.DataModels;
 using solsarix.Tests.Local;
 using Xunit;
@@ -25,23 +24,6 @@ namespace solsarix.Tests.Word
             foreach (var name in names)
                 File.WriteAllText(Path.Combine(dir, name), "Text of " + name);
             return dir;
-        }
-
-        /// <summary>
-        /// Waits for the add-in's call of OpenSolsarixPage from the named method. Mono 6.8 hands no URL to a browser (README):
-        /// Local's Process.Start fails, the fault comes back to the add-in, and it logs it ("Word Add-in", Local's Log.txt)
-        /// with the call it made; so a page job is seen up to there.
-        /// </summary>
-        internal static bool WaitForPageCall(LocalFixture local, int logFrom, string caller)
-        {
-            for (var until = DateTime.Now.AddSeconds(20); DateTime.Now < until; Thread.Sleep(100))
-            {
-                var log = LocalFixture.Read(local.LogFile);
-                var added = log.Length > logFrom ? log.Substring(logFrom) : "";
-                if (added.Contains("ERROR Word Add-in") && added.Contains("IAddinService.OpenSolsarixPage") && added.Contains("<" + caller + ">b__"))
-                    return true;
-            }
-            return false;
         }
 
         /// <summary>An attachment uploaded through Local, as one made earlier in solsarix.</summary>
@@ -77,16 +59,17 @@ namespace solsarix.Tests.Word
         }
 
         [Theory]
-        [InlineData("btnNewCandidate", "NewCandidate")]
-        [InlineData("btnNewPosition", "NewPosition")]
-        public void NewRecordUploadsTheDocumentAndAsksForTheNewPage(string button, string method)
+        [InlineData("btnNewCandidate", "candidate")]
+        [InlineData("btnNewPosition", "position")]
+        public void NewRecordUploadsTheDocumentAndOpensTheNewPage(string button, string type)
         {
             var dir = Docs(local, "resume.txt");
-            int uploads = local.Server.Uploads.Count, log = LocalFixture.Read(local.LogFile).Length;
+            int uploads = local.Server.Uploads.Count;
+            using (var pages = new UploadPages(local, name => local.Server.BaseUrl + "/Recruiter/?op1=" + type + "&op2=new&op3=&op4=FromFile%3d" + name))
             using (var word = new WordHostProcess(local, dir, "resume.txt"))
             {
                 word.Send("click " + button);
-                Assert.True(WaitForPageCall(local, log, method));
+                Assert.True(pages.Opened());
             }
             var upload = local.Server.Uploads.Skip(uploads).Single();
             Assert.Equal("Text of resume.txt", System.Text.Encoding.UTF8.GetString(upload.Content));
@@ -125,26 +108,28 @@ namespace solsarix.Tests.Word
         }
 
         [Fact]
-        public void AddToExistingOnAnUnlinkedDocumentUploadsItAndAsksForTheAddAttachmentPage()
+        public void AddToExistingOnAnUnlinkedDocumentUploadsItAndOpensTheAddAttachmentPage()
         {
             var dir = Docs(local, "letter.txt");
-            int uploads = local.Server.Uploads.Count, log = LocalFixture.Read(local.LogFile).Length;
+            int uploads = local.Server.Uploads.Count;
+            using (var pages = new UploadPages(local, name => local.Server.BaseUrl + "/Recruiter/?op1=general&op2=addattachment&op3=&op4=FromFile%3d" + name))
             using (var word = new WordHostProcess(local, dir, "letter.txt"))
             {
                 word.Send("click btnAddToExisting");
-                Assert.True(WaitForPageCall(local, log, "AddToExisting"));
+                Assert.True(pages.Opened());
             }
             Assert.Equal("Text of letter.txt", System.Text.Encoding.UTF8.GetString(local.Server.Uploads.Skip(uploads).Single().Content));
         }
 
         [Fact]
-        public void DashboardAsksForTheDashboardPage()
+        public void DashboardOpensTheDashboardPage()
         {
-            int log = LocalFixture.Read(local.LogFile).Length;
+            var url = local.Server.BaseUrl + "/Recruiter/?op1=dashboard&op2=&op3=&op4=";
+            var pages = local.ExpectPage(url);
             using (var word = new WordHostProcess(local, Docs(local, "resume.txt"), "resume.txt"))
             {
                 word.Send("click btnDashboard");
-                Assert.True(WaitForPageCall(local, log, "OpenDashboard"));
+                Assert.True(LocalFixture.WaitForLine(pages, url, 20));
             }
         }
 
