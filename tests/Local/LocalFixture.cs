@@ -74,7 +74,7 @@ namespace solsarix.Tests.Local
             Start();
         }
 
-        /// <summary>Starts Local with the settings it has (e.g. after Stop) and waits for its registry entry.</summary>
+        /// <summary>Starts Local with the settings it has (e.g. after Stop) and waits for its registry entry and window.</summary>
         public void Start()
         {
             Process = Process.Start(StartInfo());
@@ -86,6 +86,8 @@ namespace solsarix.Tests.Local
                 if (Process.HasExited || DateTime.Now > until) throw new Exception("solsarix Local did not start; log: " + Read(LogFile));
                 Thread.Sleep(100);
             }
+            // The add-ins find Local by its window, which comes up after the registry entry.
+            WaitForWindow("solsarixLocalHidden", 30);
         }
 
         /// <summary>Runs another solsarix.Local.exe with these arguments (e.g. a solsarix: link) and returns its exit code.</summary>
