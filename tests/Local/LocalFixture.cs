@@ -118,7 +118,13 @@ namespace solsarix.Tests.Local
         /// <summary>The service proxy, as the add-ins make it.</summary>
         public AddinServiceClient Client()
         {
-            return new AddinServiceClient(Binding(), new EndpointAddress(string.Format("net.tcp://localhost:{0}/AddinService", Port)));
+            // Opened here, with a second try: Mono's net.tcp listener now and then resets a new connection.
+            for (int i = 0; ; i++)
+            {
+                var client = new AddinServiceClient(Binding(), new EndpointAddress(string.Format("net.tcp://localhost:{0}/AddinService", Port)));
+                try { client.Open(); return client; }
+                catch (Exception) when (i < 2) { client.Abort(); Thread.Sleep(1000); }
+            }
         }
 
         /// <summary>The add-ins' binding "nettcp" (App.config of Local and the add-ins).</summary>
