@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Xml.Linq;
 using Microsoft.Http;
 using solsarix.Addin.Common.DataModels;
@@ -122,18 +121,9 @@ namespace solsarix.Tests.Common
         [InlineData(null, false)]                   // nothing listens
         public void IsServiceAvailableOnlyFor200And403(string path, bool available)
         {
-            string url = path != null ? Server.BaseUrl + path : "http://localhost:" + ClosedPort() + "/RestServices";
+            string url = path != null ? Server.BaseUrl + path : "http://localhost:" + SolsarixServer.FreePort() + "/RestServices";
 
             Assert.Equal(available, WebServiceHelper.IsServiceAvailable(url));
-        }
-
-        static int ClosedPort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
 
         [Theory]
