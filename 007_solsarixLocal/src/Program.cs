@@ -609,6 +609,8 @@ namespace solsarix.Local
 
 		public static void ShowNotificationBubble(ToolTipIcon icon, string message, EventHandler onclick = null)
 		{
+			// The bubble is a window of the calling thread: calls from other threads go to the UI thread, as incoming calls do.
+			if (options != null && options.InvokeRequired) { options.Invoke((Action)(() => ShowNotificationBubble(icon, message, onclick))); return; }
 			// The timeout is in milliseconds; Windows may adjust it.
 			NotificationIcon.ShowBalloonTip(5000, "solsarix Local", message, icon);
 			if (onclick != null) NotificationIcon.BalloonTipClicked += onclick;

@@ -153,8 +153,8 @@ namespace solsarix.Tests.Local
             };
         }
 
-        /// <summary>Writes Local's user.config as Settings.Save would, holding this login (or none).</summary>
-        public void WriteLogin(LoginCredentials login)
+        /// <summary>Writes Local's user.config as Settings.Save would, holding this login (or none) and these other settings.</summary>
+        public void WriteLogin(LoginCredentials login, string otherSettings = "")
         {
             var xml = new StringBuilder();
             if (login != null)
@@ -162,16 +162,16 @@ namespace solsarix.Tests.Local
                     new XmlSerializer(typeof(LoginCredentials)).Serialize(writer, login);
             Directory.CreateDirectory(Path.GetDirectoryName(UserConfig));
             File.WriteAllText(UserConfig, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration><userSettings><solsarix.Local.Properties.Settings>" +
-                "<setting name=\"LoginCredentials\" serializeAs=\"Xml\"><value>" + xml + "</value></setting>" +
+                "<setting name=\"LoginCredentials\" serializeAs=\"Xml\"><value>" + xml + "</value></setting>" + otherSettings +
                 "</solsarix.Local.Properties.Settings></userSettings></configuration>\n");
         }
 
         /// <summary>Waits until a window with this title (WM_NAME) exists on the display, e.g. a notification bubble
-        /// (Mono shows the bubble's message as its window title), a message box or a dialog.</summary>
-        public static bool WaitForWindow(string title, int seconds = 10)
+        /// (Mono shows the bubble's message as its window title), a message box or a dialog; gone: until there is none.</summary>
+        public static bool WaitForWindow(string title, int seconds = 10, bool gone = false)
         {
             for (var until = DateTime.Now.AddSeconds(seconds); DateTime.Now < until; Thread.Sleep(100))
-                if (FindWindow(null, title) != IntPtr.Zero) return true;
+                if ((FindWindow(null, title) != IntPtr.Zero) != gone) return true;
             return false;
         }
 

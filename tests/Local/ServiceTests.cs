@@ -156,6 +156,8 @@ namespace solsarix.Tests.Local
             using (var client = local.Client())
                 client.ShowNotificationBubble(ToolTipIcon.Info, "Bubble from the add-in");
             Assert.True(LocalFixture.WaitForWindow("Bubble from the add-in"));
+            // Its 5 s timeout closes it only on the tray icon's thread, whose message loop paints it too.
+            Assert.True(LocalFixture.WaitForWindow("Bubble from the add-in", 15, gone: true));
         }
 
         [Fact]

@@ -29,6 +29,21 @@ namespace solsarix.Tests.Local
         }
 
         [Fact]
+        public void ASavedOverrideUrlsIsReadBackByANewLocal()
+        {
+            using (var local = new LocalFixture())
+            {
+                local.Stop();
+                local.WriteLogin(local.Login(LocalFixture.Alice, LocalFixture.AlicePassword, LocalFixture.E1), "<setting name=\"OverrideURLs\" serializeAs=\"String\"><value>True</value></setting>");
+                // At its first start Local saves the settings it read, with SettingsNeedUpdate cleared.
+                local.Start();
+                string config = LocalFixture.Read(local.UserConfig);
+                Assert.Matches("<setting name=\"OverrideURLs\" serializeAs=\"String\">\\s*<value>True</value>", config);
+                Assert.Matches("<setting name=\"SettingsNeedUpdate\" serializeAs=\"String\">\\s*<value>False</value>", config);
+            }
+        }
+
+        [Fact]
         public void OnABusyPortLocalTakesTheNextAndExitAsksFirstThenCleansUp()
         {
             // Program.Main in an AppDomain of its own (its own Program and WinForms state) with Local's config, no login saved.
