@@ -1,3 +1,5 @@
+[assembly: log4net.Config.XmlConfigurator]
+
 namespace solsarix.Addin.Outlook2013
 {
     /// <summary>

@@ -89,6 +89,17 @@ namespace solsarix.Tests.Outlook
         }
 
         [Fact]
+        public void AnAddInFaultIsLoggedInTheSuitesLog()
+        {
+            // Run as Local's user (its Log.txt); no page script is there, so Local's Process.Start(url) fails.
+            using (var outlook = new OutlookHostProcess(local, local.DataHome))
+            {
+                outlook.Send("select 2", "click btnCreateContact");
+                Assert.True(InProcess.Until(() => LocalFixture.Read(local.LogFile).Contains(" ERROR Outlook Add-in - System.ServiceModel.FaultException")), LocalFixture.Read(local.LogFile));
+            }
+        }
+
+        [Fact]
         public void CreateCandidateUploadsTheSelectedTextOrAChosenAttachment()
         {
             using (var outlook = new OutlookHostProcess(local))
