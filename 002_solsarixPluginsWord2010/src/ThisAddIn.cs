@@ -212,6 +212,9 @@ namespace solsarix.Plugins.Word2010
 			catch (Exception)
 			{
 				IsEnabled = false;
+				// Under Mono a client whose service went away stays Opened: it is dropped, so the next ping builds a new one.
+				m_PluginService?.Abort();
+				m_PluginService = null;
 			}
 			finally
 			{

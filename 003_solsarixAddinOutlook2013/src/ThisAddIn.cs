@@ -1731,11 +1731,15 @@ namespace solsarix.Addin.Outlook2013
 
                 try
                 {
-                    return action(this.AddinService);
+                    // One call at a time: Mono's net.tcp client can hand overlapping calls each other's replies.
+                    lock (serviceLock)
+                        return action(this.AddinService);
                 }
                 catch (Exception ex)
                 {
                     log.Error(ex);
+                    // Under Mono a client whose service went away stays Opened: it is dropped, so the next call builds a new one.
+                    lock (serviceLock) { addinService?.Abort(); addinService = null; }
 
                     if (Properties.Settings.Default.EnableDebugMessages)
                     {
@@ -1829,6 +1833,7 @@ namespace solsarix.Addin.Outlook2013
         #region Properties
 
         private AddinServiceClient addinService;
+        private readonly object serviceLock = new object();
 
         /// <summary>
         /// Builds and opens a new client when none exists or the current one is faulted. Returns

@@ -183,7 +183,25 @@ namespace solsarix.Tests.Outlook
 
                 outlook.Send("click btnUnlinkTop");
                 Assert.Contains("categories=; solsarixEntityList=; saved", outlook.Mail(5));
+
+                // Several mails at once (their lookups overlap), a few rounds: each mail gets its own sender's record.
+                for (int round = 0; round < 3; round++)
+                {
+                    outlook.Send("set LinkTopNumber=4", "click btnLinkTop");
+                    AssertEachMailHasItsSendersRecord(outlook);
+                    outlook.Send("set UnlinkTopNumber=4", "click btnUnlinkTop");
+                }
+                outlook.Send("select 1,2,3,4,5", "click btnLink");
+                AssertEachMailHasItsSendersRecord(outlook);
             }
+        }
+
+        private static void AssertEachMailHasItsSendersRecord(OutlookHostProcess outlook)
+        {
+            Assert.Contains("solsarixAboutTypeID=2 solsarixReferenceID=2001", outlook.Mail(1));
+            Assert.Contains("solsarixAboutTypeID=1 solsarixReferenceID=1002", outlook.Mail(3));
+            Assert.Contains("solsarixAboutTypeID=1 solsarixReferenceID=1001", outlook.Mail(5));
+            Assert.DoesNotContain("solsarixReferenceID", outlook.Mail(2) + outlook.Mail(4));
         }
 
         [Fact]

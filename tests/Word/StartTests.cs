@@ -40,7 +40,28 @@ namespace solsarix.Tests.Word
                 }
             }
         }
-    
+
+        [Fact]
+        public void WhenLocalIsStoppedTheDashboardWarnsAndANewLocalIsFoundAtTheNextPing()
+        {
+            using (var local = new LocalFixture())
+            {
+                var dir = WordTests.Docs(local, "resume.txt");
+                using (var word = new WordHostProcess(local, dir, "resume.txt"))
+                {
+                    Assert.Equal("btnDashboard: enabled image=Dashboard tip=\"Go to Dashboard.\"", WordHostProcess.Control(word.Send("wait 6000", "ribbon"), "btnDashboard"));
+                    local.Stop();
+                    var output = word.Send("wait 6000", "wait 6000", "ribbon");
+                    Assert.Equal("btnDashboard: enabled image=Exclamation tip=\"Unable to communicate with solsarix Local.\"", WordHostProcess.Control(output, "btnDashboard"));
+
+                    local.Start();
+                    output = word.Send("wait 6000", "ribbon");
+                    Assert.Equal("btnDashboard: enabled image=Dashboard tip=\"Go to Dashboard.\"", WordHostProcess.Control(output, "btnDashboard"));
+                    Assert.StartsWith("btnNewCandidate: enabled", WordHostProcess.Control(output, "btnNewCandidate"));
+                }
+            }
+        }
+
         [Theory]
         [InlineData(null, null, null, "SnippetsError")]
         [InlineData("nosnippets@solsarix.example", "nosnippets-pass", "e0000000-0000-0000-0000-000000000003", "SnippetsEmpty")]
