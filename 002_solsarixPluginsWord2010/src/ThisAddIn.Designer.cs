@@ -29,6 +29,7 @@ namespace solsarix.Plugins.Word2010
 		internal DispatchedCaller _dispatcher;
 		private System.Windows.Forms.Timer ping;
 		private AddinServiceClient m_PluginService;
+		private readonly object serviceLock = new object();
 		private ClientInfo m_CurrentClientInfo;
 		private LoginCredentials m_CurrentLoginInfo;
 		private object missing;

@@ -206,15 +206,15 @@ namespace solsarix.Plugins.Word2010
 		{
 			try
 			{
-				PluginService.Ping();
+				lock (serviceLock)
+					PluginService.Ping();
 				IsEnabled = true;
 			}
 			catch (Exception)
 			{
 				IsEnabled = false;
 				// Under Mono a client whose service went away stays Opened: it is dropped, so the next ping builds a new one.
-				m_PluginService?.Abort();
-				m_PluginService = null;
+				lock (serviceLock) { m_PluginService?.Abort(); m_PluginService = null; }
 			}
 			finally
 			{
@@ -251,12 +251,16 @@ namespace solsarix.Plugins.Word2010
 						{
 							if (!OpenAttachments.ContainsKey(attid))
 							{
+								// No attachment is current until the active document's own lookup answers.
+								SetCurrentAttachment(null);
+								var document = Application.ActiveDocument;
 								this.ExecPluginHandleMethodDispatch(x => x.GetAttachment(attid), att =>
 								{
 									if (att != null)
-										OpenAttachments.Add(attid, att);
+										OpenAttachments[attid] = att;
 
-									SetCurrentAttachment(attid);
+									if (Application.Documents.Count > 0 && Application.ActiveDocument == document)
+										SetCurrentAttachment(attid);
 								});
 							}
 							else
@@ -438,7 +442,9 @@ namespace solsarix.Plugins.Word2010
 			{
 				try
 				{
-					return action(this.PluginService);
+					// One call at a time: Mono's net.tcp client can hand overlapping calls each other's replies.
+					lock (serviceLock)
+						return action(this.PluginService);
 				}
 				catch (Exception ex)
 				{
@@ -485,7 +491,7 @@ namespace solsarix.Plugins.Word2010
 				}
 			};
 
-			_dispatcher.Execute(() => action(this.PluginService), successHandler, errorHandler);
+			_dispatcher.Execute(() => { lock (serviceLock) return action(this.PluginService); }, successHandler, errorHandler);
 		}
 
 		#region VSTO generated code

@@ -58,6 +58,25 @@ namespace solsarix.Tests.Word
             Assert.StartsWith("btnNewCandidate: enabled", WordHostProcess.Control(output, "btnNewCandidate"));
         }
 
+        [Fact]
+        public void AnUnknownDocumentActiveAfterALinkedOneHasNoCurrentAttachmentAndAddsNoVersionToIt()
+        {
+            var unknown = "00000000-0000-0000-0000-00000000abcd.txt";
+            var dir = Docs(local, unknown);
+            var linked = Uploaded(dir).AttachmentID + " Jane Doe.txt";
+            File.WriteAllText(Path.Combine(dir, linked), "CV");
+            int versions = local.Server.Attachments.Count;
+            using (var pages = new UploadPages(local, name => local.Server.BaseUrl + "/Recruiter/?op1=general&op2=addattachment&op3=&op4=FromFile%3d" + name))
+            using (var word = new WordHostProcess(local, dir, linked, unknown))
+            {
+                // Back to the unknown one from the linked one, Add to Existing is clicked before its lookup has answered.
+                var output = word.Send("wait 2000", "ribbon", "switch " + linked, "switch " + unknown, "click btnAddToExisting");
+                Assert.StartsWith("btnCurrentAttachment: enabled hidden", WordHostProcess.Control(output, "btnCurrentAttachment"));
+                Assert.True(pages.Opened());
+            }
+            Assert.Equal(versions, local.Server.Attachments.Count);
+        }
+
         [Theory]
         [InlineData("btnNewCandidate", "candidate")]
         [InlineData("btnNewPosition", "position")]
