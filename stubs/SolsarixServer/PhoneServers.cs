@@ -1,4 +1,4 @@
-// Stand-ins for the phone servers the 004 providers call: BroadSoft XSI actions (HTTP, Basic auth),
+// Stand-ins for the phone servers the 004 providers call: BroadSoft XSI actions (HTTPS, Basic auth),
 // ThinkingPhones SimpleCallOriginationService (SOAP 1.1) and Switchvox's JSON API (HTTPS, Basic auth).
 // Each records every call it accepts; accounts come from <PhoneServers> in the data file.
 using System;
@@ -7,7 +7,9 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using System.Web;
 using System.Text;
@@ -22,10 +24,11 @@ namespace solsarix.Stubs
 
 		static bool ValidNumber(string n) { return !string.IsNullOrWhiteSpace(n) && n.All(c => char.IsDigit(c) || "+-() .".IndexOf(c) >= 0) && Digits(n).Length >= 3; }
 
-		/// <summary>BroadSoft's XSI server answers on its own plain TCP port (BroadSoftPort): the client POSTs
+		/// <summary>BroadSoft's XSI server answers https on its own TCP port (BroadSoftPort): the client POSTs
 		/// with no body and no Content-Length, which Mono's HttpListener refuses with 411.</summary>
 		void ListenBroadSoft()
 		{
+			var certificate = EnsureCertificate(0);
 			var tcp = new TcpListener(IPAddress.Loopback, BroadSoftPort);
 			tcp.Start();
 			BroadSoftPort = ((IPEndPoint)tcp.LocalEndpoint).Port;
@@ -37,18 +40,19 @@ namespace solsarix.Stubs
 					TcpClient client;
 					try { client = tcp.AcceptTcpClient(); }
 					catch { break; }
-					ThreadPool.QueueUserWorkItem(_ => { try { BroadSoftConnection(client); } catch (Exception ex) { Write(ex.ToString()); } });
+					ThreadPool.QueueUserWorkItem(_ => { try { BroadSoftConnection(client, certificate); } catch (Exception ex) { Write(ex.ToString()); } });
 				}
 			});
 			thread.IsBackground = true;
 			thread.Start();
 		}
 
-		void BroadSoftConnection(TcpClient client)
+		void BroadSoftConnection(TcpClient client, X509Certificate2 certificate)
 		{
 			using (client)
+			using (var stream = new SslStream(client.GetStream()))
 			{
-				var stream = client.GetStream();
+				stream.AuthenticateAsServer(certificate);
 				var head = new StringBuilder();
 				int b;
 				while (!head.ToString().EndsWith("\r\n\r\n") && (b = stream.ReadByte()) >= 0) head.Append((char)b);
@@ -56,7 +60,7 @@ namespace solsarix.Stubs
 				var first = lines[0].Split(' ');
 				var headers = lines.Skip(1).Where(l => l.Contains(":")).ToDictionary(l => l.Substring(0, l.IndexOf(':')).Trim().ToLowerInvariant(), l => l.Substring(l.IndexOf(':') + 1).Trim());
 				if (headers.ContainsKey("content-length")) for (int n = int.Parse(headers["content-length"]); n > 0 && stream.ReadByte() >= 0; n--) { }
-				var url = new Uri("http://localhost:" + BroadSoftPort + first[1]);
+				var url = new Uri("https://localhost:" + BroadSoftPort + first[1]);
 				lock (requests) { requests.Add(first[0] + " " + url.PathAndQuery); requestCookies.Add(""); }
 				Write(first[0] + " " + url);
 				int status;
@@ -153,8 +157,9 @@ namespace solsarix.Stubs
 
 		/// <summary>Mono's HttpListener serves https with ~/.config/.mono/httplistener/{port}.cer/.pvk. A missing pair is
 		/// copied from one certificate (CN=localhost) made once with Mono's makecert, and that certificate is
-		/// trusted for the current user, as a PBX's certificate would be.</summary>
-		static void EnsureCertificate(int port)
+		/// trusted for the current user, as a PBX's certificate would be. Port 0 makes no copy. Gives the certificate
+		/// with its private key.</summary>
+		static X509Certificate2 EnsureCertificate(int port)
 		{
 			string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "httplistener");
 			string cer = Path.Combine(dir, "solsarix-stand-in.cer"), pvk = Path.Combine(dir, "solsarix-stand-in.pvk");
@@ -164,16 +169,20 @@ namespace solsarix.Stubs
 				var psi = new ProcessStartInfo("makecert", "-r -n \"CN=localhost\" -eku 1.3.6.1.5.5.7.3.1 -sv \"" + pvk + "\" \"" + cer + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
 				using (var p = Process.Start(psi)) { p.StandardOutput.ReadToEnd(); p.WaitForExit(); }
 			}
-			if (!File.Exists(Path.Combine(dir, port + ".cer")) || !File.Exists(Path.Combine(dir, port + ".pvk")))
+			if (port > 0 && (!File.Exists(Path.Combine(dir, port + ".cer")) || !File.Exists(Path.Combine(dir, port + ".pvk"))))
 			{
 				File.Copy(cer, Path.Combine(dir, port + ".cer"), true);
 				File.Copy(pvk, Path.Combine(dir, port + ".pvk"), true);
 			}
-			cer = Path.Combine(dir, port + ".cer");
+			if (port > 0) { cer = Path.Combine(dir, port + ".cer"); pvk = Path.Combine(dir, port + ".pvk"); }
 			// Both of Mono's trust stores: the one of the btls TLS provider (new-certs) and the legacy one.
 			var cert = new Mono.Security.X509.X509Certificate(File.ReadAllBytes(cer));
 			Mono.Security.X509.X509StoreManager.NewCurrentUser.TrustedRoot.Import(cert);
 			Mono.Security.X509.X509StoreManager.CurrentUser.TrustedRoot.Import(cert);
+			var p12 = new Mono.Security.X509.PKCS12 { Password = "" };
+			p12.AddCertificate(cert);
+			p12.AddPkcs8ShroudedKeyBag(Mono.Security.Authenticode.PrivateKey.CreateFromFile(pvk).RSA);
+			return new X509Certificate2(p12.GetBytes(), "");
 		}
 	}
 }

@@ -26,7 +26,7 @@ namespace solsarix.Tests.Phones
 		}
 
 		[Fact]
-		public void BroadSoftCallReachesXsiWithBasicAuth()
+		public void BroadSoftCallReachesXsiOverHttpsWithBasicAuth()
 		{
 			Call("broadsoft", "+1 555 010 0100");
 			var call = local.Server.PhoneCalls.Last();

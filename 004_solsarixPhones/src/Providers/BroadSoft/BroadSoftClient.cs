@@ -20,14 +20,14 @@ namespace solsarix.Phones.Providers.BroadSoft
 
 	class BroadSoftClient
 	{
-		protected const string ServiceRoot = "http://{0}:{1}/com.broadsoft.xsi-actions/v2.0/user/{2}/calls/{3}";
+		protected const string ServiceRoot = "https://{0}:{1}/com.broadsoft.xsi-actions/v2.0/user/{2}/calls/{3}";
 
 		static Dictionary<BroadsoftUrls, string> broadsoftUrlStrings;
 
 		static BroadSoftClient()
 		{
 			broadsoftUrlStrings = new Dictionary<BroadsoftUrls, string>();
-			broadsoftUrlStrings[BroadsoftUrls.Root] = "http(s)://{0}:{1}/com.broadsoft.xsi-events/v1.0/";
+			broadsoftUrlStrings[BroadsoftUrls.Root] = "https://{0}:{1}/com.broadsoft.xsi-events/v1.0/";
 			broadsoftUrlStrings[BroadsoftUrls.Subscribe] = "{0}user/{1}";
 			broadsoftUrlStrings[BroadsoftUrls.Subscription] = "{0}subscription/{1}";
 		}
@@ -40,7 +40,7 @@ namespace solsarix.Phones.Providers.BroadSoft
 		public int SubscriptionTimeout { get; set; }
 		protected string SubscriptionID { get; set; }
 
-		public BroadSoftClient(string host, int port = 80)
+		public BroadSoftClient(string host, int port = 443)
 		{
 			ServerHost = host;
 			ServerPort = port;
@@ -75,7 +75,7 @@ namespace solsarix.Phones.Providers.BroadSoft
 			xdoc.Load(new StringReader(response));
 			BroadSoftResponse resp = null;
 
-			switch (xdoc.FirstChild.Name)
+			switch (xdoc.DocumentElement.Name)
 			{
 				case "SubscribeResponse": resp = new SubscribeResponse(); break;
 				case "Event": resp = new PhoneEvent(); break;
@@ -88,7 +88,7 @@ namespace solsarix.Phones.Providers.BroadSoft
 			return resp;
 		}
 
-		protected BroadSoftResponse ExecuteRequest(HttpWebRequest request)
+		protected BroadSoftResponse ExecuteRequest(HttpWebRequest request, string body = null)
 		{
 			// We want to force authentication headers.
 			GenerateAuth(request);
@@ -96,6 +96,7 @@ namespace solsarix.Phones.Providers.BroadSoft
 			// Set some reasonable boundaries to wait until[fail]
 			request.Timeout = 10000;
 			request.AllowAutoRedirect = false;
+			WriteBody(request, body);
 
 			// response to execute the request
 			var httpResponse = (HttpWebResponse)request.GetResponse();
@@ -103,12 +104,14 @@ namespace solsarix.Phones.Providers.BroadSoft
 				|| httpResponse.StatusCode == HttpStatusCode.Found)
 			{
 				var location = new Uri(request.RequestUri, httpResponse.Headers["Location"]);
+				httpResponse.Close();
 				var redirectedRequest = (HttpWebRequest)WebRequest.Create(location);
 				redirectedRequest.Method = request.Method;
 
 				// Credentials only go along when the redirect stays on the same scheme, host and port.
 				if (Uri.Compare(location, request.RequestUri, UriComponents.SchemeAndServer, UriFormat.Unescaped, StringComparison.OrdinalIgnoreCase) == 0)
 					GenerateAuth(redirectedRequest);
+				WriteBody(redirectedRequest, body);
 				httpResponse = (HttpWebResponse)redirectedRequest.GetResponse();
 			}
 
@@ -151,6 +154,14 @@ namespace solsarix.Phones.Providers.BroadSoft
 			return ExecuteRequest(request);
 		}
 
+		// The body goes last: headers can't change once the request stream is written.
+		private static void WriteBody(HttpWebRequest request, string body)
+		{
+			if (body == null) return;
+			using (var sw = new StreamWriter(request.GetRequestStream()))
+				sw.Write(body);
+		}
+
 		private void GenerateAuth(HttpWebRequest wr)
 		{
 			wr.Headers.Add(
@@ -171,12 +182,10 @@ namespace solsarix.Phones.Providers.BroadSoft
 			var request = WebRequest.Create(GetUrl(BroadsoftUrls.Subscribe, string.IsNullOrEmpty(target) ? this.Username : target));
 			request.Method = "POST";
 
-			using (var sw = new StreamWriter(request.GetRequestStream()))
-			{
-				// Please note the use of tabs and line feeds.
-				// Broadsoft seems to have issues processing those
-				// request.
-				sw.Write(string.Format(
+			// Please note the use of tabs and line feeds.
+			// Broadsoft seems to have issues processing those
+			// request.
+			var resp = ExecuteRequest((HttpWebRequest)request, string.Format(
 					@"<Subscribe xmlns=""http://schema.broadsoft.com/xsi-events"">
 					<event>Basic Call</event>
 					<contact transport=""http"">
@@ -185,9 +194,6 @@ namespace solsarix.Phones.Providers.BroadSoft
 					<expires>{1}</expires>
 					<applicationId>http://www.solsarix.com/broadsoft/</applicationId>
 				</Subscribe>", this.CallbackUrl, this.SubscriptionTimeout));
-			}
-
-			var resp = ExecuteRequest((HttpWebRequest)request);
 
 			if (resp is SubscribeResponse)
 			{

@@ -42,7 +42,7 @@ namespace solsarix.Phones.Providers.BroadSoft
 			if (properties.ContainsKey("ServerPort") && !string.IsNullOrWhiteSpace(properties["ServerPort"]))
 				client = new BroadSoftClient(properties["ServerHost"], int.Parse(properties["ServerPort"]));
 			else
-				client = new BroadSoftClient(properties["ServerHost"], 80);
+				client = new BroadSoftClient(properties["ServerHost"], 443);
 
 			client.Username = properties["username"];
 			client.Password = properties["password"];
@@ -51,7 +51,8 @@ namespace solsarix.Phones.Providers.BroadSoft
 		public void InitiateCall(string phoneNumber)
 		{
 			if (client == null) throw new InvalidOperationException("Provider not yet initialized.");
-			client.InitiateCall(phoneNumber);
+			if (!client.InitiateCall(phoneNumber))
+				throw new PhoneException("The BroadSoft server did not place the call.");
 		}
 
 		public void BeginListenForCall()

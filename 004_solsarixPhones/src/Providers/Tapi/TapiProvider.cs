@@ -53,7 +53,12 @@ namespace solsarix.Phones.Providers.Tapi
 						}
 					}
 					if (tapiAddress == null)
+					{
+						// Shut down and clear tapi, so the next call retries from scratch.
+						tapi.Shutdown();
+						tapi = null;
 						throw new InvalidOperationException("Unable to find tapi provider.");
+					}
 				}
 				catch (System.Runtime.InteropServices.COMException ex)
 				{
