@@ -47,8 +47,8 @@ namespace solsarix.Utils
             {
                 string result = "null";
 
-                // DBNull.Value is not null, so it goes through the switch like any other value.
-                if (parameter.Value != null)
+                // DBNull.Value prints as null too.
+                if (parameter.Value != null && parameter.Value != DBNull.Value)
                 {
                     switch (parameter.SqlDbType)
                     {

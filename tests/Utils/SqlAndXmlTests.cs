@@ -67,13 +67,15 @@ namespace solsarix.Tests.Utils
 		[Fact]
 		public void CommandTextGetsParameterValues()
 		{
-			var cmd = new SqlCommand("select * from t where name = @name and id in (@id, @idList) and active = @active");
+			var cmd = new SqlCommand("select * from t where name = @name and id in (@id, @idList) and active = @active and nick = @nick and ok = @ok");
 			cmd.Parameters.Add(new SqlParameter("@name", SqlDbType.NVarChar) { Value = "O'Neil" });
 			cmd.Parameters.Add(new SqlParameter("@id", SqlDbType.Int) { Value = 5 });
 			cmd.Parameters.Add(new SqlParameter("@idList", SqlDbType.Int) { Value = null });
 			cmd.Parameters.Add(new SqlParameter("@active", SqlDbType.Bit) { Value = true });
+			cmd.Parameters.Add(new SqlParameter("@nick", SqlDbType.NVarChar) { Value = DBNull.Value });
+			cmd.Parameters.Add(new SqlParameter("@ok", SqlDbType.Bit) { Value = DBNull.Value });
 
-			Assert.Equal("select * from t where name = 'O''Neil' and id in (5, null) and active = 1", cmd.ToSQL());
+			Assert.Equal("select * from t where name = 'O''Neil' and id in (5, null) and active = 1 and nick = null and ok = null", cmd.ToSQL());
 		}
 
 		[Theory]
