@@ -19,7 +19,7 @@ namespace solsarix.Addin.Common.Utils
 
         static DebugLog()
         {
-            isEnabled = true;
+            isEnabled = false;
 
             //set it with an env variable SOLSARIX_DEBUG
             string enabled = Environment.GetEnvironmentVariable("SOLSARIX_DEBUG");

@@ -21,9 +21,12 @@ namespace solsarix.Addin.Common.Utils
             {
                 foreach (string keyName in rk.GetSubKeyNames())
                 {
-                    string name = rk.OpenSubKey(keyName).GetValue("DisplayName") as string;
-                    if (name == displayname)
-                        return true;
+                    using (RegistryKey entry = rk.OpenSubKey(keyName))
+                    {
+                        string name = entry.GetValue("DisplayName") as string;
+                        if (name == displayname)
+                            return true;
+                    }
                 }
                 return false;
             }

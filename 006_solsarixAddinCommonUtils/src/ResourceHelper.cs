@@ -72,7 +72,7 @@ namespace solsarix.Addin.Common.Utils
                 case "Inspector_Large":
                     return Resources.inspector_32x32;
                 case "Inspector_Small":
-                    return Resources.inspector_32x32;
+                    return Resources.inspector_16x16;
                 case "Link_Large":
                     return Resources.link_32x32;
                 case "Link_Small":

@@ -12,13 +12,13 @@ namespace solsarix.Addin.Common.Utils
     {
         public static string EncryptPassword(string password)
         {
-            return !string.IsNullOrEmpty(password) ? Convert.ToBase64String(ProtectedData.Protect(Encoding.ASCII.GetBytes(password), null, DataProtectionScope.CurrentUser)) : string.Empty;
+            return !string.IsNullOrEmpty(password) ? Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(password), null, DataProtectionScope.CurrentUser)) : string.Empty;
         }
 
         public static string DecryptPassword(string encryptedpassword)
         {
             // Throws if the value isn't Base64 or was protected for a different user.
-            return !string.IsNullOrEmpty(encryptedpassword) ? Encoding.ASCII.GetString(ProtectedData.Unprotect(Convert.FromBase64String(encryptedpassword), null, DataProtectionScope.CurrentUser)) : string.Empty;
+            return !string.IsNullOrEmpty(encryptedpassword) ? Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(encryptedpassword), null, DataProtectionScope.CurrentUser)) : string.Empty;
         }
     } 
 }

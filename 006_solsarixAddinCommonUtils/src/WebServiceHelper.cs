@@ -265,6 +265,7 @@ namespace solsarix.Addin.Common.Utils
 
                 // Cleared so the retried response is parsed instead of the unauthorized body.
                 result = null;
+                response.Dispose();
                 response = CallServiceMethod(creds, methodurl, verb, qs, form, localfilename, urlvariables);
 
             }

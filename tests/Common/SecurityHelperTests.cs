@@ -11,6 +11,7 @@ namespace solsarix.Tests.Common
             string stored = SecurityHelper.EncryptPassword("s3cret-Pa55");
             Assert.DoesNotContain("s3cret", stored);
             Assert.Equal("s3cret-Pa55", SecurityHelper.DecryptPassword(stored));
+            Assert.Equal("Pässwörd", SecurityHelper.DecryptPassword(SecurityHelper.EncryptPassword("Pässwörd")));
         }
 
         [Theory]

@@ -46,6 +46,7 @@ namespace solsarix.Addin.Common.Properties
         public static Bitmap help_32x32 { get { return (Bitmap)ResourceManager.GetObject("help_32x32", Culture); } }
         public static Bitmap information_16x16 { get { return (Bitmap)ResourceManager.GetObject("information_16x16", Culture); } }
         public static Bitmap information_32x32 { get { return (Bitmap)ResourceManager.GetObject("information_32x32", Culture); } }
+        public static Bitmap inspector_16x16 { get { return (Bitmap)ResourceManager.GetObject("inspector_16x16", Culture); } }
         public static Bitmap inspector_32x32 { get { return (Bitmap)ResourceManager.GetObject("inspector_32x32", Culture); } }
         public static Bitmap link_16x16 { get { return (Bitmap)ResourceManager.GetObject("link_16x16", Culture); } }
         public static Bitmap link_32x32 { get { return (Bitmap)ResourceManager.GetObject("link_32x32", Culture); } }
