@@ -47,13 +47,16 @@ namespace solsarix.Addin.Update.Forms
                 var productKey = localMachineKey.OpenSubKey(@"SOFTWARE\solsarix\solsarix Add-in Suite");
                 if (productKey == null)
                 {
+                    localMachineKey.Dispose();
                     localMachineKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
                     productKey = localMachineKey.OpenSubKey(@"SOFTWARE\solsarix\solsarix Add-in Suite");
                 }
                 if (productKey != null)
                 {
-                    currentVersion = new Version(productKey.GetValue("Version").ToString());
+                    using (productKey)
+                        currentVersion = new Version(productKey.GetValue("Version").ToString());
                 }
+                localMachineKey.Dispose();
                 this.lblInstallerVersion.Text = currentVersion != null ? $"solsarix Add-in Suite Version {currentVersion}" : "solsarix Add-in Suite Version Not Found";
                 if (currentVersion != null)
                 {
@@ -83,6 +86,8 @@ namespace solsarix.Addin.Update.Forms
             catch (Exception exception)
             {
                 log.Error(exception);
+                this.lblStatusIcon.Image = null;
+                this.lblStatus.Text = "solsarix Add-in Suite could not check for updates.";
             }
         }
 

@@ -71,6 +71,18 @@ namespace solsarix.Tests.Update
             Assert.Contains("GET /Updates/Updates.xml", this.server.Requests);
         }
 
+        [Fact]
+        public void AFailedUpdateCheckIsNotShownAsUpToDate()
+        {
+            Install("4.0.5.0");
+            Settings.Default["DownloadUrl"] = this.server.BaseUrl + "Updates/Missing";
+            using (var updater = new Updater())
+            {
+                Assert.Equal("solsarix Add-in Suite could not check for updates.", Find(updater, "lblStatus").Text);
+                Assert.False(Find(updater, "btnUpdate").Enabled);
+            }
+        }
+
         // Runs the Updater as Main does; a timer answers the dialogs as a user would. For "Download"
         // the setup is fetched from a listener that never answers, so Cancel meets a running download;
         // "404" fetches it from a release folder the server does not have.
