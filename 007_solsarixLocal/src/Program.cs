@@ -151,9 +151,9 @@ namespace solsarix.Local
 		/// </summary>
 		private static bool DispatchSolsarixProtocol(string solsarixProtocolString)
 		{
-			Uri _uri = new Uri(solsarixProtocolString);
 			try
 			{
+				Uri _uri = new Uri(solsarixProtocolString);
 				// The whole path must equal "openpage", so the link takes the form
 				// solsarix:openpage?subdir=...&op1=...
 				if (_uri.AbsolutePath == "openpage")
@@ -260,9 +260,10 @@ namespace solsarix.Local
 				int triedCount = 0;
 				do
 				{
+					ServiceHost AddinServiceHost = null;
 					try
 					{
-						ServiceHost AddinServiceHost = new ServiceHost(typeof(Services.AddinService), new Uri[] { new Uri(string.Format("net.tcp://localhost:{0}/AddinService", baseLocalServicesPort)) });
+						AddinServiceHost = new ServiceHost(typeof(Services.AddinService), new Uri[] { new Uri(string.Format("net.tcp://localhost:{0}/AddinService", baseLocalServicesPort)) });
 						// The binding settings come from the configuration entry named "nettcp".
 						AddinServiceHost.AddServiceEndpoint(typeof(IAddinService), new NetTcpBinding("nettcp"), string.Format("net.tcp://localhost:{0}/AddinService", baseLocalServicesPort));
 						AddinServiceHost.Open();
@@ -272,6 +273,7 @@ namespace solsarix.Local
 					catch (Exception e)
 					{
 						log.Error(string.Format("Unable to use port {0}", baseLocalServicesPort), e);
+						if (AddinServiceHost != null) AddinServiceHost.Abort();
 						baseLocalServicesPort++;
 						triedCount++;
 					}
@@ -319,6 +321,7 @@ namespace solsarix.Local
 		/// </summary>
 		private static void ShowScreenPop(CallInfo call)
 		{
+			CallPopup newScreenPop = null;
 			try
 			{
 				LoginCredentials creds = Settings.Default.LoginCredentials;
@@ -333,7 +336,7 @@ namespace solsarix.Local
 
 				if (response.Name != "ErrorResponse")
 				{
-					CallPopup newScreenPop = new CallPopup();
+					newScreenPop = new CallPopup();
 					IntPtr handle = newScreenPop.Handle;                        // SNEAKY! get the handle to the object. 
 					newScreenPop.FormClosed += newScreenPop_FormClosed;
 
@@ -402,6 +405,8 @@ namespace solsarix.Local
 			catch (Exception e)
 			{
 				log.Error(e);
+				// A pop-up that was never shown leaves the stacking list.
+				if (newScreenPop != null) { lock (popupLock) currentPopups.Remove(newScreenPop); newScreenPop.Dispose(); }
 				ShowNotificationBubble(ToolTipIcon.Error, "solsarix Local encountered an unexpected error while retrieving phone call data.");
 			}
 		}
@@ -564,6 +569,7 @@ namespace solsarix.Local
 					phoneProvider.EndListenForCall();
 				}
 				phoneProvider.Dispose();
+				phoneProvider = null;
 			}
 		}
 

@@ -46,15 +46,17 @@ namespace solsarix.Tests.Local
             return InProcess.Field<Label>(options, "lblLoginValid").Visible && !InProcess.Field<Label>(options, "lblLoginInvalid").Visible;
         }
 
-        [Fact]
-        public void ClientDiscoveryValidatesAgainstTheQAEntry()
+        [Theory]
+        [InlineData(LocalFixture.Alice)]
+        [InlineData("alice@Solsarix.Example")]
+        public void ClientDiscoveryValidatesAgainstTheQAEntry(string user)
         {
             // The QA entry of client discovery is http://localhost/RestServices: a stand-in on port 80 (or one already there).
             SolsarixServer port80 = null;
             try { port80 = new SolsarixServer("http://localhost:80/"); port80.Start(); } catch (Exception) { port80 = null; }
             try
             {
-                Options options = Open(false, LocalFixture.Alice, LocalFixture.AlicePassword);
+                Options options = Open(false, user, LocalFixture.AlicePassword);
                 Validate(options);
                 Assert.True(Valid(options));
                 Assert.Equal("QA", Settings.Default.LoginCredentials.ClientInfo.ApplicationName);

@@ -175,12 +175,14 @@ namespace solsarix.Local.Forms
             if (clientInfo != null)
             {
                 picLoading.Visible = true;
+                // Read here: the worker below must not touch the controls.
+                string userName = txtUsername.Text.Trim(), password = txtPassword.Text;
 
                 dispatch.Execute(
                 //invoke on anything except UI thread
                 () =>
                 {
-                    if (ClientDiscovery.ValidateCredentials(clientInfo, txtUsername.Text.Trim(), txtPassword.Text))
+                    if (ClientDiscovery.ValidateCredentials(clientInfo, userName, password))
                     {
                         ClientDiscovery.LoadClientEntitiesForUser();
                     }
@@ -268,10 +270,11 @@ namespace solsarix.Local.Forms
             if (!string.IsNullOrEmpty(txtWebServiceURL.Text))
             {
                 picLoading.Visible = true;
+                string webServiceURL = txtWebServiceURL.Text;
 
                 dispatch.Execute<bool>(() =>
                 {
-                    return WebServiceHelper.IsServiceAvailable(txtWebServiceURL.Text);
+                    return WebServiceHelper.IsServiceAvailable(webServiceURL);
                 },
                 success =>
                 {

@@ -25,7 +25,7 @@ namespace solsarix.Local.Utils {
                 // order matters because lookup takes the first match.
                 if (ClientInfoList.Count == 0) {
                     // EmailDomains holds one or more domains in a single comma-separated string.
-                    // Lookup searches inside this string and never splits it.
+                    // Lookup compares each of them whole, ignoring case and a leading '@'.
                     ClientInfoList.Add(new ClientInfo { ApplicationName = "QA", EmailDomains = "solsarix.example", BaseURL = "http://localhost/", WebServiceURL = "http://localhost/RestServices" });
                     ClientInfoList.Add(new ClientInfo { ApplicationName = "Client01", EmailDomains = "client01.example", BaseURL = "http://demo.solsarix.example/solsarixClient01", WebServiceURL = "http://demo.solsarix.example/Client01RESTServices" });
                     ClientInfoList.Add(new ClientInfo { ApplicationName = "Client02", EmailDomains = "client02.example,client02b.example,client02c.example,client02d.example,client02e.example", BaseURL = "https://solsarix.client02.example", WebServiceURL = "https://solsarix.client02.example/RestServices" });
@@ -102,7 +102,7 @@ namespace solsarix.Local.Utils {
         /// throws.
         /// </summary>
         public static ClientInfo GetClientDiscoverySettings(string emailaddress) {
-            return emailaddress.Contains('@') ? Clients.FirstOrDefault(c => c.EmailDomains.Contains(emailaddress.Split('@')[1])) : null;
+            return emailaddress.Contains('@') ? Clients.FirstOrDefault(c => c.EmailDomains.Split(',').Any(d => d.TrimStart('@').Equals(emailaddress.Split('@')[1], StringComparison.OrdinalIgnoreCase))) : null;
         }
 
         /// <summary>
