@@ -56,6 +56,7 @@ namespace solsarix.Plugins.Word2010
 						if (port == 0)
 							return null;
 
+						m_PluginService?.Abort();
 						m_PluginService = new AddinServiceClient(new NetTcpBinding("nettcp"), new EndpointAddress(string.Format("net.tcp://localhost:{0}/AddinService", port)));
 						m_PluginService.Open();
 
@@ -64,6 +65,7 @@ namespace solsarix.Plugins.Word2010
 					catch (Exception ex)
 					{
 						LogMessage(ex);
+						m_PluginService?.Abort();
 						m_PluginService = null;
 					}
 				}
@@ -370,12 +372,17 @@ namespace solsarix.Plugins.Word2010
 				doc.ActiveWindow.Document.Content.Copy();
 				object visible = false;
 				var newdoc = Application.Documents.Add(ref missing, ref missing, ref missing, ref visible);
-				newdoc.ActiveWindow.Selection.PasteAndFormat(Microsoft.Office.Interop.Word.WdRecoveryType.wdUseDestinationStylesRecovery);
+				try
+				{
+					newdoc.ActiveWindow.Selection.PasteAndFormat(Microsoft.Office.Interop.Word.WdRecoveryType.wdUseDestinationStylesRecovery);
 
-				newdoc.SaveAs2(tempfilename, Microsoft.Office.Interop.Word.WdSaveFormat.wdFormatDocumentDefault, missing, missing, false,
-					missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
-
-				newdoc.Close(Microsoft.Office.Interop.Word.WdSaveOptions.wdDoNotSaveChanges, missing, missing);
+					newdoc.SaveAs2(tempfilename, Microsoft.Office.Interop.Word.WdSaveFormat.wdFormatDocumentDefault, missing, missing, false,
+						missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
+				}
+				finally
+				{
+					newdoc.Close(Microsoft.Office.Interop.Word.WdSaveOptions.wdDoNotSaveChanges, missing, missing);
+				}
 
 				return tempfilename;
 			}
