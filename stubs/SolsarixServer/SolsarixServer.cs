@@ -69,6 +69,8 @@ namespace solsarix.Stubs
 		public IList<string> RequestCookies { get { lock (requests) return requestCookies.ToArray(); } }
 		/// <summary>When set, a call without a valid session gets HTTP 200 (the other form of "1|Unauthorized") instead of 401.</summary>
 		public bool UnauthorizedAsOk { get; set; }
+		/// <summary>The data file's content as answered; a test may change it (e.g. drop a capability).</summary>
+		public XElement Data { get { return data; } }
 
 		/// <summary>A TCP port nobody listens on right now.</summary>
 		public static int FreePort()

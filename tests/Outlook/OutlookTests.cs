@@ -252,8 +252,23 @@ namespace solsarix.Tests.Outlook
         public void SavedOptionsChangeTheRibbonModeAndLinking()
         {
             string dataHome = Path.Combine(Path.GetTempPath(), "solsarix-outlook-" + Guid.NewGuid().ToString("N"));
-            using (var outlook = new OutlookHostProcess(local, dataHome))
-                outlook.Send("dialog rdbClassic,ckbAutomaticLinking=false,btnOK", "click btnOptions");
+            // The stored inbox is a removed account's and the stored note action the quick one, which a server without AddNote
+            // (a new Local asks it) does not offer: neither is selected, and OK still saves.
+            var addNote = local.Server.Data.Element("Capabilities").Elements().Single(c => c.Value == "AddNote");
+            try
+            {
+                addNote.Remove();
+                local.Stop();
+                local.Start();
+                using (var outlook = new OutlookHostProcess(local, dataHome, "DefaultStoreID=removed-account-store", "DefaultCreatNote=btnCreateNoteQuick"))
+                    outlook.Send("dialog rdbClassic,ckbAutomaticLinking=false,btnOK", "click btnOptions");
+            }
+            finally
+            {
+                local.Server.Data.Element("Capabilities").Add(addNote);
+                local.Stop();
+                local.Start();
+            }
 
             using (var outlook = new OutlookHostProcess(local, dataHome))
             {

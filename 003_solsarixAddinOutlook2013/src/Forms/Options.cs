@@ -150,7 +150,9 @@ namespace solsarix.Addin.Outlook2013.Forms
 
         private void SetAccountOptions()
         {
-            solsarix.Addin.Outlook2013.Properties.Settings.Default.DefaultStoreID = cbxInbox.SelectedValue.ToString();
+            // A null selection (the stored store is no longer an account's) keeps the stored ID;
+            // SetInbox then uses the default store.
+            solsarix.Addin.Outlook2013.Properties.Settings.Default.DefaultStoreID = cbxInbox.SelectedValue != null ? cbxInbox.SelectedValue.ToString() : solsarix.Addin.Outlook2013.Properties.Settings.Default.DefaultStoreID;
         }
 
         private void SetDisplayOptions()
@@ -174,7 +176,9 @@ namespace solsarix.Addin.Outlook2013.Forms
 
         private void SetNoteOptions()
         {
-            solsarix.Addin.Outlook2013.Properties.Settings.Default.DefaultCreatNote = cbxDefaultCreateNoteAction.SelectedValue.ToString();
+            // A null selection keeps the stored value, so an unavailable action (the quick one
+            // while quick notes are unsupported) stays saved until the user picks another.
+            solsarix.Addin.Outlook2013.Properties.Settings.Default.DefaultCreatNote = cbxDefaultCreateNoteAction.SelectedValue != null ? cbxDefaultCreateNoteAction.SelectedValue.ToString() : solsarix.Addin.Outlook2013.Properties.Settings.Default.DefaultCreatNote;
             solsarix.Addin.Outlook2013.Properties.Settings.Default.UseLastPressedCreateNoteAction = ckbUseLastPressedCreateNoteAction.Checked;
             // A null selection keeps the stored ID, so an unavailable action stays saved until the
             // user picks another.
