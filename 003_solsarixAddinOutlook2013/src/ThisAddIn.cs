@@ -298,7 +298,7 @@ namespace solsarix.Addin.Outlook2013
                             (!String.IsNullOrWhiteSpace(firstName) || !String.IsNullOrWhiteSpace(lastName)) &&
                             !String.IsNullOrWhiteSpace(emailAddress))
                         {
-                            ExecutePluginServiceMethod(x => x.OpenSolsarixPage("candidate", "new", String.Empty, string.Format("FirstName={0}&LastName={1}&Email={2}&{3}", firstName, lastName, emailAddress, "mode=quick")));
+                            ExecutePluginServiceMethod(x => x.OpenSolsarixPage("candidate", "new", String.Empty, string.Format("FirstName={0}&LastName={1}&Email={2}&{3}", Uri.EscapeDataString(firstName), Uri.EscapeDataString(lastName), emailAddress, "mode=quick")));
                         }
                     }
                 }
@@ -352,7 +352,7 @@ namespace solsarix.Addin.Outlook2013
                         (!String.IsNullOrWhiteSpace(firstName) || !String.IsNullOrWhiteSpace(lastName)) &&
                         !String.IsNullOrWhiteSpace(emailAddress))
                     {
-                        ExecutePluginServiceMethod(x => x.OpenSolsarixPage("contact", "new", String.Empty, string.Format("FirstName={0}&LastName={1}&Email={2}", firstName, lastName, emailAddress)));
+                        ExecutePluginServiceMethod(x => x.OpenSolsarixPage("contact", "new", String.Empty, string.Format("FirstName={0}&LastName={1}&Email={2}", Uri.EscapeDataString(firstName), Uri.EscapeDataString(lastName), emailAddress)));
                     }
                 }
             }
@@ -1843,28 +1843,32 @@ namespace solsarix.Addin.Outlook2013
         {
             get
             {
-                if (addinService == null || addinService.State == CommunicationState.Faulted)
+                // Under the calls' lock, so threads that find no client build and open only one.
+                lock (serviceLock)
                 {
-                    try
+                    if (addinService == null || addinService.State == CommunicationState.Faulted)
                     {
-                        int port = FindLocalPort();
-                        if (port == 0)
+                        try
                         {
-                            return null;
+                            int port = FindLocalPort();
+                            if (port == 0)
+                            {
+                                return null;
+                            }
+
+                            // "nettcp" must name a binding configuration in the add-in's config file.
+                            addinService = new AddinServiceClient(new NetTcpBinding("nettcp"), new EndpointAddress(string.Format("net.tcp://localhost:{0}/AddinService", port)));
+                            addinService.Open();
                         }
+                        catch (Exception e)
+                        {
+                            log.Error(e);
+                            addinService = null;
+                        }
+                    }
 
-                        // "nettcp" must name a binding configuration in the add-in's config file.
-                        addinService = new AddinServiceClient(new NetTcpBinding("nettcp"), new EndpointAddress(string.Format("net.tcp://localhost:{0}/AddinService", port)));
-                        addinService.Open();
-                    }
-                    catch (Exception e)
-                    {
-                        log.Error(e);
-                        addinService = null;
-                    }
+                    return addinService;
                 }
-
-                return addinService;
             }
         }
 

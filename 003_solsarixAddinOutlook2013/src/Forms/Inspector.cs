@@ -158,12 +158,13 @@ namespace solsarix.Addin.Outlook2013.Forms
                     {
                         try
                         {
-                            // A failed save is logged; the user sees nothing.
+                            // A failed save is logged and shown to the user.
                             sa.SaveAsFile(saveFileDialog.FileName);
                         }
                         catch (System.Exception ex)
                         {
                             Globals.ThisAddIn.Execute(new System.Action(() => log.Error(ex)));
+                            MessageBox.Show(ex.Message, "solsarix", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                     }
                 }

@@ -33,13 +33,13 @@ namespace solsarix.Addin.Outlook2013.Forms
 
         private void ConfigureAccountOptions()
         {
-            // Display names become dictionary keys, so Dictionary.Add throws on a repeated name,
-            // including an account named "Default".
-            var accountList = new Dictionary<string, string>();
-            accountList.Add("Default", string.Empty);
+            // Pairs, not dictionary keys, so a repeated display name (or an account named "Default")
+            // is listed once more.
+            var accountList = new List<KeyValuePair<string, string>>();
+            accountList.Add(new KeyValuePair<string, string>("Default", string.Empty));
             foreach(Microsoft.Office.Interop.Outlook.Account account in accounts)
             {
-                accountList.Add(account.DisplayName, account.DeliveryStore.StoreID);
+                accountList.Add(new KeyValuePair<string, string>(account.DisplayName, account.DeliveryStore.StoreID));
             }
             // The dropdown lists "Default" first, then the accounts in the order the accounts
             // collection yields them.
