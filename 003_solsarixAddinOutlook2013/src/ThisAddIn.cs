@@ -1857,12 +1857,14 @@ namespace solsarix.Addin.Outlook2013
                             }
 
                             // "nettcp" must name a binding configuration in the add-in's config file.
+                            addinService?.Abort();
                             addinService = new AddinServiceClient(new NetTcpBinding("nettcp"), new EndpointAddress(string.Format("net.tcp://localhost:{0}/AddinService", port)));
                             addinService.Open();
                         }
                         catch (Exception e)
                         {
                             log.Error(e);
+                            addinService?.Abort();
                             addinService = null;
                         }
                     }
