@@ -169,12 +169,16 @@ namespace solsarix.Stubs
 				var psi = new ProcessStartInfo("makecert", "-r -n \"CN=localhost\" -eku 1.3.6.1.5.5.7.3.1 -sv \"" + pvk + "\" \"" + cer + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
 				using (var p = Process.Start(psi)) { p.StandardOutput.ReadToEnd(); p.WaitForExit(); }
 			}
-			if (port > 0 && (!File.Exists(Path.Combine(dir, port + ".cer")) || !File.Exists(Path.Combine(dir, port + ".pvk"))))
+			if (port > 0)
 			{
-				File.Copy(cer, Path.Combine(dir, port + ".cer"), true);
-				File.Copy(pvk, Path.Combine(dir, port + ".pvk"), true);
+				if (!File.Exists(Path.Combine(dir, port + ".cer")) || !File.Exists(Path.Combine(dir, port + ".pvk")))
+				{
+					File.Copy(cer, Path.Combine(dir, port + ".cer"), true);
+					File.Copy(pvk, Path.Combine(dir, port + ".pvk"), true);
+				}
+				cer = Path.Combine(dir, port + ".cer");
+				pvk = Path.Combine(dir, port + ".pvk");
 			}
-			if (port > 0) { cer = Path.Combine(dir, port + ".cer"); pvk = Path.Combine(dir, port + ".pvk"); }
 			// Both of Mono's trust stores: the one of the btls TLS provider (new-certs) and the legacy one.
 			var cert = new Mono.Security.X509.X509Certificate(File.ReadAllBytes(cer));
 			Mono.Security.X509.X509StoreManager.NewCurrentUser.TrustedRoot.Import(cert);
