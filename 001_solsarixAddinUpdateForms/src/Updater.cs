@@ -23,7 +23,7 @@ namespace solsarix.Addin.Update.Forms
         private System.Windows.Forms.Label lblInstallerVersion;
         private System.Windows.Forms.Button btnUpdate;
         private System.Windows.Forms.Label lblStatusIcon;
-        private System.Windows.Forms.Button btnOK;
+        private System.Windows.Forms.Button btnCancel;
         private System.Windows.Forms.Label lblStatus;
         private System.Windows.Forms.PictureBox picSolsarix;
         private System.Windows.Forms.Label lblProductName;
@@ -142,7 +142,7 @@ namespace solsarix.Addin.Update.Forms
             this.lblInstallerVersion = new Label();
             this.btnUpdate = new Button();
             this.lblStatusIcon = new Label();
-            this.btnOK = new Button();
+            this.btnCancel = new Button();
             this.lblStatus = new Label();
             this.picSolsarix = new PictureBox();
             this.lblProductName = new Label();
@@ -158,7 +158,7 @@ namespace solsarix.Addin.Update.Forms
             this.tableLayoutPanel.Controls.Add(this.lblInstallerVersion, 0, 2);
             this.tableLayoutPanel.Controls.Add(this.btnUpdate, 2, 3);
             this.tableLayoutPanel.Controls.Add(this.lblStatusIcon, 0, 3);
-            this.tableLayoutPanel.Controls.Add(this.btnOK, 3, 3);
+            this.tableLayoutPanel.Controls.Add(this.btnCancel, 3, 3);
             this.tableLayoutPanel.Controls.Add(this.lblStatus, 1, 3);
             this.tableLayoutPanel.Controls.Add(this.picSolsarix, 0, 0);
             this.tableLayoutPanel.Controls.Add(this.lblProductName, 0, 1);
@@ -203,16 +203,16 @@ namespace solsarix.Addin.Update.Forms
             this.lblStatusIcon.Name = "lblStatusIcon";
             this.lblStatusIcon.Size = new Size(16, 16);
             this.lblStatusIcon.TabIndex = 0;
-            // btnOK
-            this.btnOK.Anchor = (AnchorStyles.Bottom | AnchorStyles.Right);
-            this.btnOK.DialogResult = DialogResult.Cancel;
-            this.btnOK.Location = new Point(409, 119);
-            this.btnOK.Margin = new Padding(5);
-            this.btnOK.Name = "btnOK";
-            this.btnOK.Size = new Size(75, 23);
-            this.btnOK.TabIndex = 2;
-            this.btnOK.Text = "&Cancel";
-            this.btnOK.UseVisualStyleBackColor = true;
+            // btnCancel
+            this.btnCancel.Anchor = (AnchorStyles.Bottom | AnchorStyles.Right);
+            this.btnCancel.DialogResult = DialogResult.Cancel;
+            this.btnCancel.Location = new Point(409, 119);
+            this.btnCancel.Margin = new Padding(5);
+            this.btnCancel.Name = "btnCancel";
+            this.btnCancel.Size = new Size(75, 23);
+            this.btnCancel.TabIndex = 2;
+            this.btnCancel.Text = "&Cancel";
+            this.btnCancel.UseVisualStyleBackColor = true;
             // lblStatus
             this.lblStatus.Anchor = AnchorStyles.Left;
             this.lblStatus.AutoSize = true;

@@ -109,7 +109,7 @@ namespace solsarix.Tests.Update
                     var dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f is Download || f is ClosePrograms);
                     if (dialog is ClosePrograms) ((Button)Find(dialog, cancelIn == "ClosePrograms" ? "btnCancel" : "btnOK")).PerformClick();
                     else if (dialog is Download && cancelIn == "Download") ((Button)Find(dialog, "btnCancel")).PerformClick();
-                    if (dialog == null ? ++idle > 30 : ++busy > 300) { closedByTest = true; dialog?.Close(); ((Button)Find(updater, "btnOK")).PerformClick(); }
+                    if (dialog == null ? ++idle > 30 : ++busy > 300) { closedByTest = true; dialog?.Close(); ((Button)Find(updater, "btnCancel")).PerformClick(); }
                 };
                 timer.Start();
                 updater.ShowDialog();
