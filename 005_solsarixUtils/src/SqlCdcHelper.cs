@@ -145,18 +145,18 @@ namespace solsarix.Utils
                 return string.Empty;
             }
             // Two characters per byte, plus the "0x" prefix.
-            var num = (length * 2) + 2;
-            var chArray = new char[num];
-            chArray[0] = '0';
-            chArray[1] = 'x';
+            var charCount = (length * 2) + 2;
+            var chars = new char[charCount];
+            chars[0] = '0';
+            chars[1] = 'x';
             var index = startIndex;
-            for (int i = 2; i < num; i += 2)
+            for (int i = 2; i < charCount; i += 2)
             {
-                byte num4 = value[index++];
-                chArray[i] = GetHexChar(num4 / 0x10);
-                chArray[i + 1] = GetHexChar(num4 % 0x10);
+                byte current = value[index++];
+                chars[i] = GetHexChar(current / 0x10);
+                chars[i + 1] = GetHexChar(current % 0x10);
             }
-            return new string(chArray);
+            return new string(chars);
         }
 
 
