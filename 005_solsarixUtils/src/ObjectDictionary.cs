@@ -108,12 +108,10 @@ namespace solsarix.Utils
                                         Expression.Convert(oret, prop.PropertyType), 
                                         Expression.Default(prop.PropertyType)))));
 
-                var json = constructed;
-
                 return Expression.Lambda<Func<IDictionary<string, object>, object>>(
                     Expression.Block(
                         new[] { oret },
-                        Expression.Convert(json, typeof(object))),
+                        Expression.Convert(constructed, typeof(object))),
                     propDictParam
                 ).Compile();
             });
