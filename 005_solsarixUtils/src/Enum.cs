@@ -53,7 +53,7 @@ namespace solsarix.Utils
 			// fi is null when source is not a single declared member, so the next line then
 			// throws.
 			System.Reflection.FieldInfo fi = type.GetField(source.ToString());
-			object[] attributes = (object[])fi.GetCustomAttributes(typeof(DescriptionAttribute), false);
+			object[] attributes = fi.GetCustomAttributes(typeof(DescriptionAttribute), false);
 			return attributes.Length == 0
 				? source.ToString()
 				: ((DescriptionAttribute)attributes[0]).Description;
