@@ -18,9 +18,7 @@ namespace solsarix.Utils
             string attributeName,
             T defaultValue = default(T)) {
 
-            XAttribute attributeValue = null;
-
-            attributeValue = element.Attribute(attributeName);
+            XAttribute attributeValue = element.Attribute(attributeName);
 
             if (attributeValue == null)
             {
