@@ -62,7 +62,7 @@ namespace solsarix.Utils
 		{
 			var a = Expression.Parameter(typeof(T));
 
-			var comparer = Expression.Block(typeof(T).GetProperties(BindingFlags.Instance | BindingFlags.Public)
+			var hash = Expression.Block(typeof(T).GetProperties(BindingFlags.Instance | BindingFlags.Public)
 				.Where(p => p.CanRead)
 				.Select(p => new { p, gm = p.GetGetMethod() })
 				.Where(c => c.gm.IsPublic)
@@ -70,7 +70,7 @@ namespace solsarix.Utils
 				.Select(b => (Expression)Expression.Call(Expression.Field(null, typeof(UniversalComparer<>).MakeGenericType(b.p.PropertyType), "Default"), "GetHashCode", null, Expression.Call(a, b.gm)))
 				.Aggregate(Expression.ExclusiveOr));
 
-			var result = Expression.Lambda<Func<T, int>>(comparer, a);
+			var result = Expression.Lambda<Func<T, int>>(hash, a);
 
 			return result.Compile();
 		});
