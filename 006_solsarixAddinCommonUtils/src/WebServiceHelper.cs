@@ -143,8 +143,7 @@ namespace solsarix.Addin.Common.Utils
         public static XElement GetXElement(HttpContent content)
         {
             XmlReader reader = content.ReadAsXmlReader(GetXmlSettings());
-            XElement ele = XElement.Load(reader);
-            return ele;
+            return XElement.Load(reader);
         }
         
         /// <summary>
@@ -286,8 +285,7 @@ namespace solsarix.Addin.Common.Utils
 
             // Any non-200 left after the retry ends in an exception naming the method URL and
             // status.
-            var ex = "Call to " + methodurl + " resulted in HTTP Status: " + response.StatusCode.ToString();
-            throw new Exception(ex);
+            throw new Exception("Call to " + methodurl + " resulted in HTTP Status: " + response.StatusCode.ToString());
         }
 
         /// <summary>
@@ -436,12 +434,11 @@ namespace solsarix.Addin.Common.Utils
             // stored cookies. The status isn't checked; callers read the body.
             HttpClient helperclient = new HttpClient(creds.ClientInfo.WebServiceURL);
 
-            HttpResponseMessage ret = helperclient.Post(creds.ClientInfo.WebServiceURL + "/Authenticate",
+            return helperclient.Post(creds.ClientInfo.WebServiceURL + "/Authenticate",
                 new HttpUrlEncodedForm(new Dictionary<string, string>() {
                 { "UserName", creds.UserName },
                 { "Password",  SecurityHelper.DecryptPassword(creds.EncryptedPassword) },
                 { "EntityID", creds.EntityID }}).CreateHttpContent());
-            return ret;
         }
 
         /// <summary>
