@@ -292,7 +292,7 @@ namespace solsarix.Addin.Common.Utils
         /// Builds and sends one request. GET sends only the query string, and POST sends only the
         /// form, or a multipart form when a file is given. Other verbs throw.
         /// </summary>
-        private static HttpResponseMessage CallServiceMethod(LoginCredentials creds, string methodurl, HttpMethod verb, HttpQueryString queryString, HttpUrlEncodedForm formFields, string localfilename, Dictionary<string, string> queryStringVars)
+        private static HttpResponseMessage CallServiceMethod(LoginCredentials creds, string methodurl, HttpMethod verb, HttpQueryString queryString, HttpUrlEncodedForm formFields, string localfilename, Dictionary<string, string> callerUrlVariables)
         {
             if (creds == null) throw new ArgumentNullException("creds");
             if (creds.ClientInfo == null) throw new ArgumentNullException("creds.ClientInfo");
@@ -314,7 +314,7 @@ namespace solsarix.Addin.Common.Utils
             // Copied into a new dictionary so the [CurrentUserID] entry added below stays out of
             // the caller's dictionary.
             var urlvariables = new Dictionary<string, string>();
-            if (queryStringVars != null) queryStringVars.ToList().ForEach(x => urlvariables.Add(x.Key, x.Value));
+            if (callerUrlVariables != null) callerUrlVariables.ToList().ForEach(x => urlvariables.Add(x.Key, x.Value));
             // Defaults to the signed-in user's ID. Before any login this is Guid.Empty,
             // "00000000-0000-0000-0000-000000000000".
             if (!urlvariables.ContainsKey("[CurrentUserID]")) urlvariables.Add("[CurrentUserID]", CurrentUserID.ToString());
