@@ -27,8 +27,7 @@ namespace solsarix.Phones
             // type must be the namespace-qualified name, e.g.
             // "solsarix.Phones.Providers.NoneProvider", of a public IPhoneProvider type with a
             // parameterless constructor, or creation or the cast throws.
-            IPhoneProvider phoneProvider = (IPhoneProvider)Activator.CreateInstance("solsarix.Phones", type).Unwrap();
-            return phoneProvider;
+            return (IPhoneProvider)Activator.CreateInstance("solsarix.Phones", type).Unwrap();
         }
     }
 }

@@ -101,7 +101,7 @@ namespace solsarix.Phones.Providers.Switchvox
 				Timeout = timeout
 			};
 
-			var response = MakeRequest<SwitchvoxCallResponse>(request);
+			MakeRequest<SwitchvoxCallResponse>(request);
 		}
 	}
 
