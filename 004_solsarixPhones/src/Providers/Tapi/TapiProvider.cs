@@ -76,7 +76,7 @@ namespace solsarix.Phones.Providers.Tapi
 			ITAddressTranslation addressTranslator = (ITAddressTranslation)tapiAddress;
 			ITAddressTranslationInfo addressInfo = addressTranslator.TranslateAddress(phoneNumber, 0, 0);
 			// The prefix goes before the translated number, e.g. "9" + "5550100" dials "95550100".
-			ITBasicCallControl basicCallControl = (ITBasicCallControl)tapiAddress.CreateCall(DialOutPrefix + addressInfo.DialableString, TapiConstants.LINEADDRESSTYPE_PHONENUMBER, TapiConstants.TAPIMEDIATYPE_AUDIO);
+			ITBasicCallControl basicCallControl = tapiAddress.CreateCall(DialOutPrefix + addressInfo.DialableString, TapiConstants.LINEADDRESSTYPE_PHONENUMBER, TapiConstants.TAPIMEDIATYPE_AUDIO);
 
 			var stream = basicCallControl as ITStreamControl;
 
