@@ -56,8 +56,8 @@ namespace solsarix.Local.Forms
                     HtmlElement htmlelementform = webBrowserSSO.Document.Forms[0];
                     // The auth cookie's name and value are taken from the first child element of
                     // the first form on the success page.
-                    string formsauthname = ((HtmlElement)htmlelementform.FirstChild).Name;
-                    string formsauthvalue = ((HtmlElement)htmlelementform.FirstChild).GetAttribute("value");
+                    string formsauthname = htmlelementform.FirstChild.Name;
+                    string formsauthvalue = htmlelementform.FirstChild.GetAttribute("value");
                     Cookie formsauth = new Cookie(formsauthname, formsauthvalue);
 
                     // loginCredentials parked the logon provider ID - add the
