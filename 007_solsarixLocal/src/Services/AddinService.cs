@@ -125,14 +125,12 @@ namespace solsarix.Local.Services
         {
             try
             {
-                var inputCredentials = Properties.Settings.Default.LoginCredentials;
                 var method = "Snippet/Do/GetOfficeSnippets";
-                var method1 = HttpMethod.GET;
                 var queryString = new HttpQueryString();
                 queryString.Add("entityId", Properties.Settings.Default.LoginCredentials.EntityID);
-                var output = solsarix.Addin.Common.Utils.WebServiceHelper.CallService(inputCredentials,
+                var output = solsarix.Addin.Common.Utils.WebServiceHelper.CallService(Properties.Settings.Default.LoginCredentials,
                     method,
-                    method1,
+                    HttpMethod.GET,
                     queryString
                 );
 
