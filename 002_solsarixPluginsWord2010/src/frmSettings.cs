@@ -1,4 +1,4 @@
-// The settings dialog (not in the first commit): shows what ThisAddIn exposes for it, the solsarix client (base and
+// The settings dialog: shows what ThisAddIn exposes for it, the solsarix client (base and
 // web-service URLs) and the logged-in user, with an OK button.
 namespace solsarix.Plugins.Word2010
 {

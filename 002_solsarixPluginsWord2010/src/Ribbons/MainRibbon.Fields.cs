@@ -1,4 +1,4 @@
-// The parts of MainRibbon not in the first commit: the designer constructor and the fields MainRibbon.cs uses.
+// MainRibbon's constructor and the fields MainRibbon.cs uses.
 using System.Collections.Generic;
 using solsarix.Addin.Common.DataModels;
 
