@@ -35,8 +35,7 @@ namespace solsarix.Plugins.Word2010
                 {
                     if (key != null)
                     {
-                        var res = (int?)key.GetValue(processId.ToString()) ?? 0;
-                        return res;
+                        return (int?)key.GetValue(processId.ToString()) ?? 0;
                     }
                 }
             }
