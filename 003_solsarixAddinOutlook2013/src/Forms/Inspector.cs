@@ -22,7 +22,7 @@ namespace solsarix.Addin.Outlook2013.Forms
 
             InitializeComponent();
             InitializeData();
-            SetImations();
+            SetImages();
         }
 
         #region Form Elements
@@ -80,7 +80,7 @@ namespace solsarix.Addin.Outlook2013.Forms
             SolsarixReferenceIDTextBox.Text = mailPropHandler.SolsarixReferenceID;
         }
 
-        private void SetImations()
+        private void SetImages()
         {
             senderPictureBox.Image = Base64ToImage(Base64Error);
         }
