@@ -210,7 +210,7 @@ namespace solsarix.Addin.Outlook2013
                 // The list must be rewritten before GetAboutTypes reads it, so only the remaining
                 // records decide which categories stay.
                 var entityIDs = GetEntities().Where(entityId => entityId != PropHandler.EntityID).ToArray();
-                var existingElectronicRecruitingCategories = categories.Where(cat => PropHandler.SolsarixCategories.Contains(cat)).ToArray();
+                var existingSolsarixCategories = categories.Where(cat => PropHandler.SolsarixCategories.Contains(cat)).ToArray();
 
                 SetForKey(EntityListPropName, String.Join(",", entityIDs));
 
@@ -218,7 +218,7 @@ namespace solsarix.Addin.Outlook2013
                 // A category is removed only if it is a recruiting category and no remaining
                 // record has that type. E.g. "Candidate, Job, Red" with one other Job record left
                 // gives "Job, Red".
-                var unlinkedEntityTypes = existingElectronicRecruitingCategories.Except(existingEntityTypes);
+                var unlinkedEntityTypes = existingSolsarixCategories.Except(existingEntityTypes);
                 var updatedCategories = categories.Except(unlinkedEntityTypes).ToArray();
 
                 // An empty list clears Categories instead of leaving an empty string.
