@@ -194,7 +194,7 @@ namespace solsarix.Addin.Outlook2013
                 var list = UserProperties.Find(EntityListPropName);
 
                 // Guid.Parse throws on any malformed entry in the stored list.
-                return (list == null || list.Value == null || String.IsNullOrEmpty(list.Value.ToString())) ? currentEntityIDList : currentEntityIDList.Union(((string)list.Value.ToString()).Split(',').Select(Guid.Parse));
+                return (list == null || list.Value == null || String.IsNullOrEmpty(list.Value.ToString())) ? currentEntityIDList : currentEntityIDList.Union(list.Value.ToString().Split(',').Select(Guid.Parse));
             }
 
             IEnumerable<string> GetAboutTypes(bool includeCurrentEntity = true)
