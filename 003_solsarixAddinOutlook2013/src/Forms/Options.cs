@@ -125,7 +125,7 @@ namespace solsarix.Addin.Outlook2013.Forms
             // The error label shows when the stored ID matches no action's Value. The selection
             // handler is attached only after the initial SelectedValue is set, so setup does not
             // hide the label; any later change of selection does.
-            if (!noteActions.Where(x => x.Value == incomingEmailNoteActionID.ToString()).Any()) { lblIncomingEmailNoteActionError.Visible = true; }
+            if (!noteActions.Where(x => x.Value == incomingEmailNoteActionID).Any()) { lblIncomingEmailNoteActionError.Visible = true; }
             cbxDefaultIncomingEmailNoteAction.SelectedIndexChanged += cbxIncomingEmailNoteAction_SelectedIndexChanged;
             cbxDefaultIncomingEmailNoteAction.Enabled = solsarix.Addin.Outlook2013.Properties.Settings.Default.UseDefaultNoteActions;
             cbxDefaultIncomingEmailNoteAction.Visible = supportsQuickNote;
@@ -136,7 +136,7 @@ namespace solsarix.Addin.Outlook2013.Forms
             cbxDefaultOutgoingEmailNoteAction.DisplayMember = "Key";
             cbxDefaultOutgoingEmailNoteAction.ValueMember = "Value";
             cbxDefaultOutgoingEmailNoteAction.SelectedValue = outgoingEmailNoteActionID;
-            if (!noteActions.Where(x => x.Value == outgoingEmailNoteActionID.ToString()).Any()) { lblOutgoingEmailNoteActionError.Visible = true; }
+            if (!noteActions.Where(x => x.Value == outgoingEmailNoteActionID).Any()) { lblOutgoingEmailNoteActionError.Visible = true; }
             cbxDefaultOutgoingEmailNoteAction.SelectedIndexChanged += cbxOutgoingEmailNoteAction_SelectedIndexChanged;
             cbxDefaultOutgoingEmailNoteAction.Enabled = solsarix.Addin.Outlook2013.Properties.Settings.Default.UseDefaultNoteActions;
             cbxDefaultOutgoingEmailNoteAction.Visible = supportsQuickNote;
