@@ -101,7 +101,7 @@ namespace solsarix.Addin.Outlook2013.Forms
             }
             catch (System.Exception e)
             {
-                Globals.ThisAddIn.Execute(new System.Action(() => log.Error(e)));
+                Globals.ThisAddIn.Execute(() => log.Error(e));
             }
 
             return image;
@@ -163,7 +163,7 @@ namespace solsarix.Addin.Outlook2013.Forms
                         }
                         catch (System.Exception ex)
                         {
-                            Globals.ThisAddIn.Execute(new System.Action(() => log.Error(ex)));
+                            Globals.ThisAddIn.Execute(() => log.Error(ex));
                             MessageBox.Show(ex.Message, "solsarix", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                     }
