@@ -1744,8 +1744,8 @@ namespace solsarix.Addin.Outlook2013
                     if (Properties.Settings.Default.EnableDebugMessages)
                     {
                         ShowDialog(
-                                    ("An error has occured. If you continue to experience difficulties, please contact your " +
-                                    "solsarix administrator and include the solsarix Add-in Suite log.\r\n" + ex).ToString(),
+                                    "An error has occured. If you continue to experience difficulties, please contact your " +
+                                    "solsarix administrator and include the solsarix Add-in Suite log.\r\n" + ex,
                                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                     else
