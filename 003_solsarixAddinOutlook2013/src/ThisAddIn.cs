@@ -716,7 +716,6 @@ namespace solsarix.Addin.Outlook2013
 
                             if (mailItem.EntryID.Equals(firstMailItemEntryID) || !Connected)
                             {
-                                int totalItemsProcessed = itemCount - i;
                                 break;
                             }
                         }
@@ -1185,7 +1184,7 @@ namespace solsarix.Addin.Outlook2013
         private void CreateNoteQuick_DoWork(object sender, DoWorkEventArgs e)
         {
             NoteInformation noteInformation = (NoteInformation)e.Argument;
-            bool success = ExecutePluginServiceMethod(x => x.AddNote(
+            ExecutePluginServiceMethod(x => x.AddNote(
                 noteInformation.AboutTypeID,
                 noteInformation.ReferenceID,
                 noteInformation.NoteActionID,
@@ -1248,7 +1247,7 @@ namespace solsarix.Addin.Outlook2013
             Microsoft.Office.Interop.Outlook.Categories categories = this.Application.Session.Categories;
             if (!OutlookCategoryExists(categoryName))
             {
-                Microsoft.Office.Interop.Outlook.Category category = categories.Add(categoryName, categoryColor);
+                categories.Add(categoryName, categoryColor);
             }
         }
 
@@ -1435,8 +1434,7 @@ namespace solsarix.Addin.Outlook2013
                 object item = inspector.CurrentItem;
                 if (item is MailItem)
                 {
-                    MailItem mailItem = (MailItem)item;
-                    return mailItem;
+                    return (MailItem)item;
                 }
             }
 
@@ -1452,8 +1450,7 @@ namespace solsarix.Addin.Outlook2013
                 object item = explorer.Selection.Cast<object>().FirstOrDefault();
                 if (item is MailItem)
                 {
-                    MailItem mailItem = (MailItem)item;
-                    return mailItem;
+                    return (MailItem)item;
                 }
             }
 
@@ -1820,8 +1817,7 @@ namespace solsarix.Addin.Outlook2013
                 {
                     if (pidsKey != null)
                     {
-                        int port = (int)(pidsKey.GetValue(pid.ToString()) ?? 0);
-                        return port;
+                        return (int)(pidsKey.GetValue(pid.ToString()) ?? 0);
                     }
                 }
             }
